@@ -1,0 +1,29 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class BulbEngineScript : MonoBehaviour {
+	List<GameObject> map = new List<GameObject> ();
+	// Use this for initialization
+	void Start () {
+
+		int x = 0;
+		int y = 0;
+
+		// Loop wraps x after 4, so 16 bulbs become x 0..4, y 0..3, the last being Bulb03.
+		for (int i = 0; i < 16; ++i) {
+		GameObject temp= (GameObject)GameObject.Instantiate(GameObject.Find("Bulb"));
+			temp.name="Bulb"+x+""+y;
+			map.Add(temp);
+			x++;
+			if(x > 4){
+				x = 0;
+				y++;
+			}
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,132 @@
+using UnityEngine;
+
+/// <summary>
+/// A melody lock: playing the notes in `sequence` in order opens the piano, and a pause longer than
+/// 2.8 seconds clears the notes played so far.
+/// </summary>
+public class PianoLogic : MonoBehaviour {
+    public AnimationController sceneAnimControl;
+    public GameObject closedPiano;
+    public GameObject openedPiano;
+    public GameObject notePrefab;
+    private bool _zoomedIn;
+
+    public string[] sequence = new string[6];
+    private float _noteTimeDistance = 2.8f;
+    private string _currentSequence = string.Empty;
+    private float _currentNoteTimeDistance = 2.8f;
+
+	// Use this for initialization
+	void Start () {
+	}
+    void FixedUpdate () {
+        _currentNoteTimeDistance -= Time.fixedDeltaTime;
+        if (_currentNoteTimeDistance <= 0.0f)
+        {
+            _currentSequence = string.Empty;
+            _currentNoteTimeDistance = _noteTimeDistance;
+        }
+		// Holding the mouse button keeps raycasting; PianoKey's cooldown limits how often a note
+		// repeats.
+		if(Input.GetMouseButton(0))
+		{
+            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+            RaycastHit hit;
+            if (Physics.Raycast(ray, out hit, 10000))
+            {
+                GameObject gameObject = hit.collider.gameObject;
+                if (gameObject.name.StartsWith("Key"))
+                {
+
+                    // The collider is on a child named "Key..." and the PianoKey script is on its
+                    // parent.
+                    gameObject = gameObject.transform.parent.gameObject;
+                    if (gameObject != null)
+                    {
+                        PianoKey pianoKey = gameObject.GetComponent<PianoKey>();
+                        if (pianoKey == null)
+                        {
+                            Debug.LogError("Missing PianoKey script on game object: " + gameObject.name);
+                            return;
+                        }
+                        pianoKey.Press();
+                    }
+                }
+                // This tests the parent now, because `gameObject` may already have been replaced
+                // in the key branch above.
+                if (gameObject.name.StartsWith("Book"))
+                {
+                    gameObject = gameObject.transform.parent.gameObject;
+                    if (gameObject != null)
+                    {
+                        // Clicking the book switches the zoom, but this runs on every tick the
+                        // mouse is held.
+                        if (_zoomedIn)
+                        {
+                            sceneAnimControl.resumeAnimation();
+                            _zoomedIn = false;
+                        }
+                        else
+                        {
+                            sceneAnimControl.GetAnimation().Play();
+                            _zoomedIn = true;
+                        }
+                    }
+                }
+            }
+
+		}
+	}
+    public void AppendNote(string s)
+    {
+        Debug.Log(_currentSequence + " + " + s + " : " + _currentNoteTimeDistance);
+        // Each note restarts the 2.8-second window.
+        _currentNoteTimeDistance = _noteTimeDistance;
+        // The length of the current sequence is the index of the next expected note. This assumes
+        // each note is one character, and a full sequence would index past the end.
+        if (sequence[_currentSequence.Length] == s)
+        {
+            _currentSequence += s;
+            GameObject note = (GameObject)Instantiate(notePrefab);
+            note.SetActive(true);
+            tk2dSprite _sprite = note.GetComponent<tk2dSprite>();
+            int val = Random.Range(0, 3);
+            if (val == 0)
+            {
+                _sprite.SetSprite(_sprite.GetSpriteIdByName("n"));
+            }
+            else
+            {
+                _sprite.SetSprite(_sprite.GetSpriteIdByName("n" + val));
+            }
+            note.animation.Play();
+            TestCompletization();
+        }else
+        {
+            // A wrong note restarts from the beginning. That note does not count as a new first
+            // note.
+            _currentSequence = string.Empty;
+           
+        }
+    }
+    private void TestCompletization()
+    {
+        string seq = string.Empty;
+        foreach (string s in sequence)
+        {
+            seq += s;
+        }
+        // Compares the joined sequence, e.g. "C","E","G" gives "CEG".
+        if (seq == _currentSequence)
+        {
+            closedPiano.SetActive(false);
+            openedPiano.SetActive(true);
+            if (sceneAnimControl.paused)
+            {
+                sceneAnimControl.resumeAnimation();
+            }
+            // Turns itself off so the piano cannot be solved again.
+            enabled = false;
+        }
+    }
+}

@@ -1,0 +1,145 @@
+using System;
+
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Queues TrackInfoBase entries and uploads them as JSON packed into a GET query string.
+/// </summary>
+public class Tracker : MonoSingletonPersistent<Tracker> {
+
+	const string _host = "http://apps.example/app/saveStats.php";
+	
+	public string appID = "applicationID";
+	public string salt = "SALT_PLACEHOLDER";
+	
+	public float updatePeriod = 60f;
+	
+	string _deviceID = null;
+	
+	List <TrackInfoBase> _queue = new List<TrackInfoBase>();
+	
+	float _timer = 0f;
+	
+	WWW _www;
+	
+	protected override void Awake ( )
+	{
+		base.Awake();
+		
+		_deviceID = SystemInfo.deviceUniqueIdentifier;
+		// Created once. Every CheckConnection waits on this same request, so its single result
+		// decides reachability.
+		_www = new WWW(_host);
+	}
+	
+	void Update () 
+	{	
+		
+		TimedUpdate();
+	}
+	
+	void TimedUpdate()
+	{
+		_timer += Time.deltaTime;
+		// While the queue is empty the timer keeps growing, so the first event after a quiet spell
+		// goes out on the next frame.
+		if(_timer > updatePeriod && _queue.Count > 0) {
+			Debug.Log ("Tracker: TimedUpdate!");
+			SendData();
+			_timer = 0f;
+		}	
+	}
+	
+		
+	IEnumerator CheckConnection()
+	{
+		if(_queue.Count > 0) {
+			yield return _www;
+			
+			if(_www != null) {
+				if(_www.error != null) {
+					Debug.Log("Tracker: Connection not available, falling back to local store...");
+				}
+				else
+				{	
+					Debug.Log ("Tracker: Sending tracker data...");
+					JSONObject obj = new JSONObject(JSONObject.Type.OBJECT);
+					obj.AddField ("app", appID);
+					obj.AddField ("datahash", MD5(_deviceID + salt)) ;
+					obj.AddField ("userhash", _deviceID);
+					obj.AddField ("os", SystemInfo.operatingSystem);
+					obj.AddField ("version", BuildHandler.AppVersion);
+					obj.AddField ("lang", Application.systemLanguage.ToString());
+					obj.AddField ("devicetype",SystemInfo.deviceModel.ToString());
+					// Last value given to SetMaxLevel, or 0 if it was never called.
+					obj.AddField ("maxlevel",  _maxLevel);
+					
+					
+					
+					JSONObject data = new JSONObject(JSONObject.Type.OBJECT);
+					
+					// Only the first queued entry is serialized, under key "0", and it leaves the
+					// queue before the request starts.
+					int id = 0;				
+					TrackInfoBase track = _queue[0];
+																		
+					data.AddField (id.ToString(), track.Serialize ());
+					_queue.RemoveAt(0);
+					
+					if(data != null) {
+						obj.AddField("levels", data);
+						
+						// The whole payload travels escaped in the query string.
+						string url = _host + "?data=" + WWW.EscapeURL(obj.print ());
+						
+						WWW trackerRequest = new WWW(url);
+						
+						Debug.Log (url);
+						
+						yield return trackerRequest;
+						
+						Debug.Log ("_trackerRequest: " + trackerRequest.text);
+						
+						if(trackerRequest.error == null) {
+							_queue.Clear();
+							Debug.Log ("Tracker: Tracker data sent...");
+						}else {
+							Debug.Log ("Tracker: Connection to server failed!");
+						}
+					}
+					
+				}
+			}
+		}
+	}
+	
+	string MD5(string strToEncrypt)
+	{
+		return string.Empty;
+	}
+	
+	public void SendData()
+	{
+		StartCoroutine(CheckConnection());
+	}
+	
+	int _maxLevel = 0;
+	public void SetMaxLevel(int _level) {
+		_maxLevel = _level;
+	}
+	
+	int _id = 0;
+	public void TrackEvent(TrackInfoBase _trackData) {		
+		_queue.Add (_trackData);
+		_id ++;
+	}
+	
+	public void TrackEventWithNetwork(TrackInfoBase _trackData) {		
+		_queue.Add (_trackData);
+		_id ++;
+		// Starts an upload right away instead of waiting for the timed update.
+		SendData();
+	}
+}
