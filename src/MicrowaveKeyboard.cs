@@ -1,0 +1,2 @@
+public class MicrowaveKeyboard : CodeKeyboard<MicrowaveKeyboard> {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the sound components.
+/// </summary>
+public class Sound : MonoBehaviour {
+}
