@@ -211,9 +211,10 @@ namespace UnityEngine
 		{
 			AnimationState s = this [name];
 			if (s == null) return false;
-			foreach (AnimationState o in _states.Values) o.enabled = false;
+			// A clip that is already playing goes on without rewinding.
+			foreach (AnimationState o in _states.Values) if (o != s) o.enabled = false;
+			if (!s.enabled) s.time = s.speed < 0 ? s.length : 0;
 			s.enabled = true;
-			s.time = s.speed < 0 ? s.length : 0;
 			return true;
 		}
 		public void CrossFade (string name) { Play (name); }
