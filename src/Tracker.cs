@@ -80,13 +80,12 @@ public class Tracker : MonoSingletonPersistent<Tracker> {
 					
 					JSONObject data = new JSONObject(JSONObject.Type.OBJECT);
 					
-					// Only the first queued entry is serialized, under key "0", and it leaves the
-					// queue before the request starts.
+					// Every queued entry is serialized under its index; they leave the queue once
+					// the server has them.
 					int id = 0;				
-					TrackInfoBase track = _queue[0];
-																		
-					data.AddField (id.ToString(), track.Serialize ());
-					_queue.RemoveAt(0);
+					foreach(TrackInfoBase track in _queue) {
+						data.AddField ((id++).ToString(), track.Serialize ());
+					}
 					
 					if(data != null) {
 						obj.AddField("levels", data);
@@ -103,7 +102,7 @@ public class Tracker : MonoSingletonPersistent<Tracker> {
 						Debug.Log ("_trackerRequest: " + trackerRequest.text);
 						
 						if(trackerRequest.error == null) {
-							_queue.Clear();
+							_queue.RemoveRange(0, id);
 							Debug.Log ("Tracker: Tracker data sent...");
 						}else {
 							Debug.Log ("Tracker: Connection to server failed!");
@@ -117,7 +116,7 @@ public class Tracker : MonoSingletonPersistent<Tracker> {
 	
 	string MD5(string strToEncrypt)
 	{
-		return string.Empty;
+		return System.BitConverter.ToString(System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(strToEncrypt))).Replace("-", "").ToLower();
 	}
 	
 	public void SendData()

@@ -139,7 +139,7 @@ namespace AdMob {
         }
         
         public void RemoveAllAds(){
-            _adList.ForEach( (Ad _ad) => { _ad.Destroy(); });
+            new List<Ad>(_adList).ForEach( (Ad _ad) => { _ad.Destroy(); });
         }
         
         public Ad GetLastAd(){

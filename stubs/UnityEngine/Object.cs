@@ -131,11 +131,12 @@ namespace UnityEngine
 
 		public static GameObject Find (string name)
 		{
-			string[] path = name.TrimStart ('/').Split ('/');
+			// A name, or a path of names; a leading '/' starts it at a root object.
+			string[] path = name.TrimStart ('/').Split (new[] { '/' }, 2);
 			foreach (GameObject go in Engine.objects.ToArray ())
-				if (go.activeInHierarchy && go.name == path [0] && (path.Length == 1 || name.StartsWith ("/") || go.transform.parent == null)) {
-					Transform t = path.Length == 1 ? go.transform : go.transform.Find (string.Join ("/", path, 1, path.Length - 1));
-					if (t != null && (path.Length == 1 || name [0] != '/' || go.transform.parent == null)) return t.gameObject;
+				if (go.activeInHierarchy && go.name == path [0] && (name [0] != '/' || go.transform.parent == null)) {
+					Transform t = path.Length == 1 ? go.transform : go.transform.Find (path [1]);
+					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 				}
 			return null;
 		}
