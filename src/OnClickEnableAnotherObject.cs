@@ -118,7 +118,7 @@ public class OnClickEnableAnotherObject : MonoBehaviour
 	
 	IEnumerator Appear()
 	{
-		yield return new WaitForSeconds(30f);
+		yield return new WaitForSeconds(0.03f);
 		_alpha += 0.033f;
 		if (o.activeInHierarchy == true)
 		{
