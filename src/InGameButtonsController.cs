@@ -9,7 +9,6 @@ public class InGameButtonsController : MonoBehaviour {
 
 	public void NextLevel () {
 		if (canGoToNextLevel) {
-			MonoSingletonPersistent<AskForReviewController>.GetInstance ().finishedLevels++;
 			LevelHandler.getHandler ().loadLevel (LevelHandler.GetLevelId (LevelHandler.GetNextLevel (LevelHandler.getHandler ().currentLevel)), 0);
 		}
 	}

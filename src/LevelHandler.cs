@@ -899,9 +899,9 @@ public class LevelHandler {
 	}
 
 	/// <summary>
-	/// Computes chapter * 5 + digit, so "B4" gives 3 * 5 + 4 = 19. Only the second character is
-	/// read as the position, and int.Parse throws if it is not a digit. A first letter outside the
-	/// list counts as chapter K.
+	/// Computes chapter * 5 + digit, so "B4" gives 3 * 5 + 4 = 19; the V chapter skips 36 and 37,
+	/// so "V1" gives 38. Only the second character is read as the position, and int.Parse throws
+	/// if it is not a digit. A first letter outside the list counts as chapter K.
 	/// </summary>
 	public static int GetLevelId(string _levelId)
 	{
@@ -936,7 +936,7 @@ public class LevelHandler {
 			}
 			positionInLevel = int.Parse(_levelId[1] + string.Empty);
 		}
-		return (int)(chapter * 5 + positionInLevel);
+		return (int)(chapter * 5 + positionInLevel + (chapter == 7 ? 2 : 0));
 	}
 
 	/// <summary>
@@ -1034,15 +1034,13 @@ public class LevelHandler {
 	}
 	
 	/// <summary>
-	/// Must stay the inverse of GetNextLevel. Z3 has no entry because nothing comes before it, so
-	/// it returns an empty string.
+	/// Must stay the inverse of GetNextLevel. Z3 and V1 have no entry because nothing comes before
+	/// them, so they return an empty string.
 	/// </summary>
 	public static string GetBeforeLevel(int _currentLevel)
 	{
 		switch(GetLevelName(_currentLevel))
 		{
-		case "V1":
-			return "Z1";
 		case "V2":
 			return "V1";
 		case "V3":
@@ -1060,7 +1058,7 @@ public class LevelHandler {
 		case "Z5":
 			return "Z4";
 		case "P1":
-			return "Z3";
+			return "Z5";
 		case "P5":
 			return "P1";
 		case "P4":

@@ -104,6 +104,7 @@ public class MouseScript : Container {
                     }
 
                     InGameButtonsController.canGoToNextLevel = true;
+                    MonoSingletonPersistent<AskForReviewController>.GetInstance().finishedLevels++;
                     AdController.GetInstance().RemoveAllAds();
                     // Saves only after all level data for this completion has been written.
                     IOHandler.SaveCurrentPreferences();
