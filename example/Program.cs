@@ -145,10 +145,11 @@ static class Program
 		box.center = new Vector3 (1024, 768, 0);
 		box.size = new Vector3 (2048, 1536, 10);
 		Transform parent = new GameObject ("CameraParent").transform;
+		parent.position = new Vector3 (1024, 768, 0);
 		GameObject cam = new GameObject ("Main Camera");
 		cam.tag = "MainCamera";
 		cam.transform.parent = parent;
-		cam.transform.position = new Vector3 (1024, 768, -100);
+		cam.transform.localPosition = new Vector3 (0, 0, -100);
 		cam.AddComponent<Camera> ();
 		Camera2D c2d = cam.AddComponent<Camera2D> ();
 		c2d.cameraParent = parent;
