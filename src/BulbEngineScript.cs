@@ -9,13 +9,14 @@ public class BulbEngineScript : MonoBehaviour {
 		int x = 0;
 		int y = 0;
 
-		// Loop wraps x after 4, so 16 bulbs become x 0..4, y 0..3, the last being Bulb03.
+		// Loop wraps x after 3, so 16 bulbs become x 0..3, y 0..3, the last being Bulb33, on
+		// LightBulb's four-wide map.
 		for (int i = 0; i < 16; ++i) {
 		GameObject temp= (GameObject)GameObject.Instantiate(GameObject.Find("Bulb"));
 			temp.name="Bulb"+x+""+y;
 			map.Add(temp);
 			x++;
-			if(x > 4){
+			if(x > 3){
 				x = 0;
 				y++;
 			}

@@ -60,7 +60,8 @@ public class ButterFlyScript : MonoBehaviour
             if (sittingTimer <= -1)
             {
 
-                if (UnityEngine.Random.Range(0, 100) > 99.5f)
+                // The float draw passes about once in two hundred steps.
+                if (UnityEngine.Random.Range(0f, 100f) > 99.5f)
                 {
                     sittingTimer = 132;
                 }

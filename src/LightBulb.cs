@@ -215,8 +215,8 @@ public class LightBulb : MonoBehaviour {
 			newCoords = new Vector2 ((int)coords.x - 1, (int)coords.y + 1);
 		}
 		
-		// Neighbours outside x 0..8 and y 0..9 count as missing.
-		if (newCoords.x > 8 || newCoords.y > 9 || newCoords.x < 0 || newCoords.y < 0) {
+		// Neighbours outside the four-wide map (x 0..3, y 0..7) count as missing.
+		if (newCoords.x > 3 || newCoords.y > 7 || newCoords.x < 0 || newCoords.y < 0) {
 			return null;
 		}
 		
