@@ -15,33 +15,6 @@ public class CoreTests : GameTest
 		PlayerPrefs.path = path;
 	}
 
-	static GameObject Part (GameObject parent, string name)
-	{
-		GameObject go = new GameObject (name);
-		go.transform.parent = parent.transform;
-		return go;
-	}
-
-	// A level as its scene holds it: the mouse, the cheese and the in-game buttons.
-	static void CheeseLevel (int level)
-	{
-		Scene (level, () => {
-			GameObject mouse = new GameObject ("Mouse");
-			mouse.tag = "container";
-			mouse.transform.position = new Vector3 (1500, 500, 0);
-			Sprite (mouse, 200, 200);
-			MouseScript m = mouse.AddComponent<MouseScript> ();
-			m.normal = Part (mouse, "normal");
-			m.happy = Part (mouse, "happy");
-			m.animated = Part (mouse, "animated");
-			GameObject cheese = new GameObject ("cheese");
-			cheese.transform.position = new Vector3 (500, 500, 0);
-			Sprite (cheese, 100, 100);
-			cheese.AddComponent<Predmet> ();
-			new GameObject ("Buttons").AddComponent<InGameButtonsController> ();
-		});
-	}
-
 	// The map with the Z room (free), the K room (paid) and level buttons.
 	static void Map (params int[] levels)
 	{

@@ -54,6 +54,35 @@ public abstract class GameTest
 		};
 	}
 
+	// A level with the mouse (its normal, happy and animated children), the cheese to take to it
+	// and the in-game buttons, then the level's own objects.
+	protected static void CheeseLevel (int level, Action objects = null)
+	{
+		Scene (level, () => {
+			GameObject mouse = new GameObject ("Mouse");
+			mouse.tag = "container";
+			mouse.transform.position = new Vector3 (1500, 500, 0);
+			Sprite (mouse, 200, 200);
+			MouseScript m = mouse.AddComponent<MouseScript> ();
+			m.normal = Part (mouse, "normal");
+			m.happy = Part (mouse, "happy");
+			m.animated = Part (mouse, "animated");
+			GameObject cheese = new GameObject ("cheese");
+			cheese.transform.position = new Vector3 (500, 500, 0);
+			Sprite (cheese, 100, 100);
+			cheese.AddComponent<Predmet> ();
+			new GameObject ("Buttons").AddComponent<InGameButtonsController> ();
+			if (objects != null) objects ();
+		});
+	}
+
+	protected static GameObject Part (GameObject parent, string name)
+	{
+		GameObject go = new GameObject (name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
 	// A sprite of the given size on a new object, as the art would give it.
 	protected static tk2dSprite Sprite (GameObject go, float width, float height, params string[] names)
 	{

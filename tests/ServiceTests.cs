@@ -18,31 +18,10 @@ public class ServiceTests : GameTest
 		lock (Web.Config) if (value == null) Web.Config.Remove (key); else Web.Config [key] = value;
 	}
 
-	// A level scene with the mouse, the cheese and the in-game buttons.
-	static void Level (int level, Action objects = null)
-	{
-		Scene (level, () => {
-			GameObject mouse = new GameObject ("Mouse");
-			mouse.tag = "container";
-			mouse.transform.position = new Vector3 (1500, 500, 0);
-			Sprite (mouse, 200, 200);
-			MouseScript m = mouse.AddComponent<MouseScript> ();
-			m.normal = new GameObject ("normal");
-			m.happy = new GameObject ("happy");
-			m.animated = new GameObject ("animated");
-			GameObject cheese = new GameObject ("cheese");
-			cheese.transform.position = new Vector3 (500, 500, 0);
-			Sprite (cheese, 100, 100);
-			cheese.AddComponent<Predmet> ();
-			new GameObject ("Buttons").AddComponent<InGameButtonsController> ();
-			if (objects != null) objects ();
-		});
-	}
-
 	// Loads a level and runs it past the reload at start.
 	static void Start (int level, Action objects = null)
 	{
-		Level (level, objects);
+		CheeseLevel (level, objects);
 		Host.LoadLevel (level);
 		Host.Run (100);
 	}
@@ -111,7 +90,7 @@ public class ServiceTests : GameTest
 	public void S3_ReviewPrompt ()
 	{
 		int[] order = { 12, 11, 14, 15, 26, 30, 29, 28, 27 };
-		foreach (int l in order) Level (l);
+		foreach (int l in order) CheeseLevel (l);
 		Start (13);
 		for (int i = 0; i < 10; i++) {
 			Assert.Null (ReviewRequest.lastRequest);
