@@ -158,10 +158,10 @@ public class lvl21Controller : MonoBehaviour {
             Fade.color = new Color(0.0f, 0.0f, 0.0f, Fade.color.a + (1.0f - Fade.color.a) / 15);
             if (Fade.color.a > 0.95f)
             {
-                _currentState = (int)state.fadingOut;
                 // ResetLevel calls Start, which sets the state back to animPickingFirst; the next
                 // line then overrides that to fadingOut.
                 ResetLevel();
+                _currentState = (int)state.fadingOut;
                 Image.SetActive(false);
                 _display.color = new Color(1, 0, 0, 0);
                 _display.ForceBuild();
