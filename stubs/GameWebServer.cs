@@ -47,7 +47,7 @@ public class GameWebServer
 	{
 		while (true) {
 			TcpClient c = _listener.AcceptTcpClient ();
-			ThreadPool.QueueUserWorkItem (_ => Serve (c));
+			new Thread (() => Serve (c)) { IsBackground = true }.Start ();
 		}
 	}
 

@@ -203,17 +203,24 @@ namespace UnityEngine
 	{
 		static HttpClient _client = new HttpClient ();
 		public string url, text, error;
-		public bool isDone;
+		public volatile bool isDone;
 
 		public WWW (string url)
 		{
 			this.url = url;
-			_client.GetAsync (url).ContinueWith (t => {
-				if (t.IsFaulted) error = t.Exception.InnerException.Message;
-				else if (!t.Result.IsSuccessStatusCode) error = (int)t.Result.StatusCode + " " + t.Result.ReasonPhrase;
-				else text = t.Result.Content.ReadAsStringAsync ().Result;
-				isDone = true;
-			});
+			Get ();
+		}
+
+		async void Get ()
+		{
+			try {
+				HttpResponseMessage r = await _client.GetAsync (url);
+				text = await r.Content.ReadAsStringAsync ();
+				if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
+			} catch (Exception e) {
+				error = e.Message;
+			}
+			isDone = true;
 		}
 
 		public static string EscapeURL (string s) { return Uri.EscapeDataString (s); }
