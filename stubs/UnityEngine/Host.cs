@@ -344,7 +344,7 @@ namespace UnityEngine
 			for (Type t = from.GetType (); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType) {
 				bool engineType = t.Namespace == "UnityEngine" || t.Name.StartsWith ("tk2d");
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (!engineType && (!(f.IsPublic || f.IsDefined (typeof(SerializeField))) || f.IsNotSerialized || !Serialized (f.FieldType)))
+					if (!engineType && (!(f.IsPublic || f.IsDefined (typeof(SerializeField))) || f.IsDefined (typeof(NonSerializedAttribute)) || !Serialized (f.FieldType)))
 						continue;
 					f.SetValue (to, Remap (f.GetValue (from), map));
 				}
