@@ -104,11 +104,6 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider { }
 
-	public class SphereCollider : Collider
-	{
-		public float radius { get { return size.x / 2; } set { size = Vector3.one * value * 2; } }
-	}
-
 	public class CapsuleCollider : Collider { }
 
 	public class Collider2D : Behaviour

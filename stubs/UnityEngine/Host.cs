@@ -71,9 +71,7 @@ namespace UnityEngine
 			while (Time.accumulated >= Time.fixedDeltaTime - 1e-6f) {
 				Time.accumulated -= Time.fixedDeltaTime;
 				Time.fixedTime += Time.fixedDeltaTime;
-				Time.inFixed = true;
 				Engine.Send ("FixedUpdate");
-				Time.inFixed = false;
 			}
 			Time.time += Time.deltaTime;
 			Engine.Send ("Update");

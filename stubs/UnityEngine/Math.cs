@@ -68,12 +68,6 @@ namespace UnityEngine
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
-	public struct Vector4
-	{
-		public float x, y, z, w;
-		public Vector4 (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-	}
-
 	public struct Quaternion
 	{
 		public float x, y, z, w;
@@ -224,10 +218,7 @@ namespace UnityEngine
 		public static float Cos (float f) { return (float)Math.Cos (f); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
-		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static float Clamp01 (float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
-		public static float Clamp (float f, float min, float max) { return f < min ? min : f > max ? max : f; }
-		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
 	}
 
 	public static class Random
@@ -238,7 +229,6 @@ namespace UnityEngine
 			get { return _seed; }
 			set { _seed = value; _random = new System.Random (value); }
 		}
-		public static float value { get { return (float)_random.NextDouble (); } }
 		// int: max exclusive (max itself where max <= min); float: both ends inclusive.
 		public static int Range (int min, int max) { return max <= min ? min : _random.Next (min, max); }
 		public static float Range (float min, float max) { return min + (float)(_random.Next (0, 1000001) / 1000000.0) * (max - min); }

@@ -111,7 +111,6 @@ namespace UnityEngine
 		public Component GetComponent (string type) { return components.FirstOrDefault (c => c.GetType ().Name == type && !c.destroyed); }
 		public T GetComponent<T> () { return (T)(object)GetComponent (typeof(T)); }
 		public T[] GetComponents<T> () { return components.Where (c => c is T && !c.destroyed).Cast<T> ().ToArray (); }
-		public T GetComponentInChildren<T> () { return GetComponentsInChildren<T> ().FirstOrDefault (); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false)
 		{
 			var list = new List<T> ();
@@ -163,7 +162,6 @@ namespace UnityEngine
 		public Component GetComponent (Type type) { return go.GetComponent (type); }
 		public T GetComponent<T> () { return go.GetComponent<T> (); }
 		public T[] GetComponents<T> () { return go.GetComponents<T> (); }
-		public T GetComponentInChildren<T> () { return go.GetComponentInChildren<T> (); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return go.GetComponentsInChildren<T> (includeInactive); }
 		public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage (methodName, value, options); }
 
@@ -306,7 +304,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler (value); } }
 		public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale (_parent.lossyScale, localScale); } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public void Translate (Vector3 v, Space space = Space.Self) { position += space == Space.Self ? rotation * v : v; }
 		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z)); }

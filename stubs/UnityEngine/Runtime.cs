@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static float time, deltaTime, unscaledDeltaTime, fixedTime, timeScale = 1;
 		static float _fixedDeltaTime = 0.02f;
 		internal static float accumulated;
-		internal static bool inFixed;
 		public static float fixedDeltaTime { get { return _fixedDeltaTime; } set { _fixedDeltaTime = value; } }
 
 		internal static void Reset ()
@@ -67,7 +66,6 @@ namespace UnityEngine
 
 		public static bool GetMouseButton (int button) { return now [button]; }
 		public static bool GetMouseButtonDown (int button) { return now [button] && !before [button]; }
-		public static bool GetMouseButtonUp (int button) { return !now [button] && before [button]; }
 		public static bool GetKey (KeyCode key) { return keys.Contains (key); }
 		public static bool GetKey (string name) { return keys.Contains (name == "up" ? KeyCode.UpArrow : name == "down" ? KeyCode.DownArrow : name == "left" ? KeyCode.LeftArrow : name == "right" ? KeyCode.RightArrow : KeyCode.None); }
 		public static bool GetKeyDown (KeyCode key) { return keys.Contains (key) && !keysBefore.Contains (key); }
