@@ -150,7 +150,8 @@ static class Program
 		cam.tag = "MainCamera";
 		cam.transform.parent = parent;
 		cam.transform.localPosition = new Vector3 (0, 0, -100);
-		cam.AddComponent<Camera> ();
+		// The scene's camera holds 768, the size at which the zoomed-out view is the whole level.
+		cam.AddComponent<Camera> ().orthographicSize = 768;
 		Camera2D c2d = cam.AddComponent<Camera2D> ();
 		c2d.cameraParent = parent;
 		c2d._levelObjectsContainer = container;

@@ -23,6 +23,7 @@ public class CodeKeyboard<T> : MonoBehaviour {
 			unlocked = true;
 			Close();
 		}
+		else if (InPut.Length >= code.Length) InPut = string.Empty;
 	}
 
 	public void Close () {

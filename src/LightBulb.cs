@@ -35,6 +35,7 @@ public class LightBulb : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		_co = new ClickableObject (gameObject);
+		finished = false;
 		_tran = gameObject.transform;
 		// Starts at a random rotation.
 		rot = UnityEngine.Random.Range (0, 6);

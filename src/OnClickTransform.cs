@@ -12,10 +12,11 @@ public class OnClickTransform : MonoBehaviour
 	public bool repeatable;
 	public GameObject ghost;
 	/// <summary>
-	/// Set as an offset; OnClick adds the current local position, so each repeat moves a further
-	/// step.
+	/// Set as an offset; each click targets it from the current local position, so each repeat
+	/// moves a further step.
 	/// </summary>
 	public Vector3 Position;
+	private Vector3 _offset;
 	public Vector3 Rotation = new Vector3(0f, 0f, 0f);
 	public Vector3 Scale = new Vector3(1f, 1f, 1f);
 	public float speed = 0.2f;
@@ -46,7 +47,7 @@ public class OnClickTransform : MonoBehaviour
 					base.audio.Play();
 				}
 				// Example: localPosition (10,0,0) with Position (0,50,0) targets (10,50,0).
-				this.Position += base.gameObject.transform.localPosition;
+				this.Position = this._offset + base.gameObject.transform.localPosition;
 			}
 		}
 	}
@@ -57,6 +58,7 @@ public class OnClickTransform : MonoBehaviour
 		UnityEngine.Object.Destroy(this.ghost);
 		this._co = new ClickableObject(base.gameObject);
 		this._tran = base.gameObject.transform;
+		this._offset = this.Position;
 	}
 	
 	private void FixedUpdate()

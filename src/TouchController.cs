@@ -29,7 +29,7 @@ public class TouchController : MonoSingleton<TouchController> {
 
 	/// <summary>
 	/// True while two touches are down; delta is the change of their distance this frame as a
-	/// part of the screen height, negative as they close.
+	/// part of the screen height, positive as they close (Camera2D zooms out), negative as they open.
 	/// </summary>
 	public bool PinchZoom (out float delta) {
 		delta = 0f;
@@ -37,7 +37,7 @@ public class TouchController : MonoSingleton<TouchController> {
 		Touch a = Input.GetTouch (0);
 		Touch b = Input.GetTouch (1);
 		float before = Vector2.Distance (a.position - a.deltaPosition, b.position - b.deltaPosition);
-		delta = (Vector2.Distance (a.position, b.position) - before) / Screen.height;
+		delta = (before - Vector2.Distance (a.position, b.position)) / Screen.height;
 		return true;
 	}
 }

@@ -443,9 +443,9 @@ public class CoreTests : GameTest
 		Transform parent = c.cameraParent;
 		tk2dUIScrollbar bar = c.scrollbar;
 		Assert.Equal (1536, Camera.main.orthographicSize);
-		Pinch (-10, 40);
+		Pinch (10, 40);
 		Assert.Equal (500, c.zoom);
-		Pinch (12, 14);
+		Pinch (-12, 14);
 		Assert.Equal (668, c.zoom, 2);
 		Assert.Equal (668, Camera.main.orthographicSize, 2);
 		Assert.Equal (668 / 768f, GameObject.Find ("Badge").transform.localScale.x, 3);

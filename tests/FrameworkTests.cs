@@ -212,6 +212,8 @@ public class FrameworkTests : GameTest
 			crank.reqName0 = crank.modName0 = "hand"; crank.modValue0 = 1;
 			OnClickTransform arm = Add<OnClickTransform> ("arm", 900, 1000);
 			arm.Position = new Vector3 (0, -200, 0); arm.reqName0 = arm.modName0 = "arm"; arm.modValue0 = 1;
+			OnClickTransform slider = Add<OnClickTransform> ("slider", 1700, 1000);
+			slider.Position = new Vector3 (-100, 0, 0); slider.repeatable = true; slider.enableReq0 = slider.enableMod0 = false;
 			GameObject head = Go ("head", 1050, 600);
 			head.GetComponent<tk2dSprite> ().color = Color.clear;
 			head.SetActive (false);
@@ -246,6 +248,12 @@ public class FrameworkTests : GameTest
 		Host.Run (30);
 		Assert.InRange (P ("arm").y, 800, 805);
 		Assert.Equal (1, Val ("arm"));
+		Click (P ("slider"));
+		Host.Run (30);
+		Assert.InRange (P ("slider").x, 1600, 1605);
+		Click (P ("slider"));
+		Host.Run (30);
+		Assert.InRange (P ("slider").x, 1500, 1510);
 		Click (P ("plug"));
 		Assert.False (F ("plug").GetComponent<OnClickDisableAnotherObject> ().o.activeSelf);
 		Assert.Equal (1, Val ("box"));

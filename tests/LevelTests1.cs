@@ -444,7 +444,7 @@ public class LevelTests1 : GameTest
 		Assert.Null (GameObject.Find ("mKey"));
 		Click (At ("microwaveButton"));
 		Assert.NotNull (GameObject.Find ("mKey"));
-		Keys ("microwaveKeys", "123");
+		Keys ("microwaveKeys", "124123");
 		Assert.Equal ("microwave-doorso", GameObject.Find ("microwaveDoor").GetComponent<tk2dSprite> ().GetCurrentSpriteDef ().name);
 		Assert.True (GameObject.Find ("cheeseM").GetComponent<Predmet> ().enabled);
 		Assert.Null (GameObject.Find ("mKey"));

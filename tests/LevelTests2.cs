@@ -537,6 +537,13 @@ public class LevelTests2 : GameTest
 		Assert.Equal ("light bulb", sprite ("Bulb07"));
 		Assert.False (Find ("Darkness").renderer.enabled);
 		Assert.True (Find ("cheese").GetComponent<Predmet> ().enabled);
+		Host.LoadLevel (41);
+		Host.Run (10);
+		LightBulb again = Find ("Bulb15").GetComponent<LightBulb> ();
+		int rot = again.rot;
+		Click (again.transform.position);
+		Assert.Equal ((rot + 1) % 6, again.rot);
+		Assert.False (LightBulb.finished);
 		Assert.Empty (Host.exceptions);
 	}
 
