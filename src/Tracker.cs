@@ -29,9 +29,6 @@ public class Tracker : MonoSingletonPersistent<Tracker> {
 		base.Awake();
 		
 		_deviceID = SystemInfo.deviceUniqueIdentifier;
-		// Created once. Every CheckConnection waits on this same request, so its single result
-		// decides reachability.
-		_www = new WWW(_host);
 	}
 	
 	void Update () 
@@ -53,9 +50,14 @@ public class Tracker : MonoSingletonPersistent<Tracker> {
 	}
 	
 		
+	bool _sending = false;
+	
 	IEnumerator CheckConnection()
 	{
-		if(_queue.Count > 0) {
+		// One upload at a time; each asks the server anew, so a connection that comes back is seen.
+		if(_queue.Count > 0 && !_sending) {
+			_sending = true;
+			_www = new WWW(_host);
 			yield return _www;
 			
 			if(_www != null) {
@@ -111,6 +113,7 @@ public class Tracker : MonoSingletonPersistent<Tracker> {
 					
 				}
 			}
+			_sending = false;
 		}
 	}
 	

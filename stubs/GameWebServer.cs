@@ -17,6 +17,8 @@ public class GameWebServer
 	// The config lines cfg.php serves, "key":"value" one a line. Lock it while changing it.
 	public Dictionary<string, string> Config = new Dictionary<string, string> ();
 	public int Port;
+	// While set, saveStats.php answers 404, as a stats server that is down.
+	public volatile bool Down;
 
 	List<string> _received = new List<string> ();
 	TcpListener _listener;
@@ -66,7 +68,7 @@ public class GameWebServer
 					lock (Config)
 						foreach (KeyValuePair<string, string> kv in Config) b.Append ("\"" + kv.Key + "\":\"" + kv.Value + "\"\n");
 					body = b.ToString ();
-				} else if (uri.AbsolutePath == "/app/saveStats.php") {
+				} else if (uri.AbsolutePath == "/app/saveStats.php" && !Down) {
 					foreach (string p in uri.Query.TrimStart ('?').Split ('&'))
 						if (p.StartsWith ("data="))
 							lock (_received) _received.Add (WebUtility.UrlDecode (p.Substring (5)));

@@ -42,8 +42,20 @@ public class ServiceTests : GameTest
 	public void S1_Analytics ()
 	{
 		int sent = Web.ReceivedData.Count;
-		Start (13);
-		Press ("Restart");
+		// The stats server is down at start; a failed upload keeps the queue for the next one.
+		System.IO.TextWriter console = Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter ();
+		Web.Down = true;
+		try {
+			Start (13);
+			Press ("Restart");
+			Console.SetOut (log);
+			Tracker.GetInstance ().SendData ();
+			Assert.True (Host.RunUntil (() => log.ToString ().Contains ("Connection not available")));
+		} finally {
+			Console.SetOut (console);
+			Web.Down = false;
+		}
 		Press ("Restart");
 		Assert.True (Host.RunUntil (() => Web.ReceivedData.Count > sent, 60));
 		JsonElement upload = JsonDocument.Parse (Web.ReceivedData [sent]).RootElement;
@@ -60,6 +72,11 @@ public class ServiceTests : GameTest
 		Assert.True (Host.RunUntil (() => Web.ReceivedData.Count > sent + 1, 60));
 		levels = JsonDocument.Parse (Web.ReceivedData [sent + 1]).RootElement.GetProperty ("levels");
 		Assert.Equal (3, levels.EnumerateObject ().Single (p => p.Name == "0").Value.GetProperty ("levelRestarts").GetInt32 ());
+		// Two uploads started in one frame send the queue once.
+		Tracker.GetInstance ().TrackEventWithNetwork (new TrackDataCheese (13, 0, 0, 0, false));
+		Tracker.GetInstance ().SendData ();
+		Assert.True (Host.RunUntil (() => Web.ReceivedData.Count > sent + 2));
+		Assert.False (Host.RunUntil (() => Web.ReceivedData.Count > sent + 3, 1));
 		Assert.Empty (Host.exceptions);
 	}
 
@@ -186,6 +203,9 @@ public class ServiceTests : GameTest
 			GameObject.Find ("Teaser").SendMessage ("OnClickOnAd");
 			Assert.Equal ("https://teaser.example/upload", Host.openedUrls.Last ());
 			Host.Run (2);
+			Assert.False (game.activeSelf);
+			Assert.Equal ("7", GameObject.Find ("TeaserLabel").GetComponent<tk2dTextMesh> ().text);
+			Host.Run (160);
 			Assert.True (game.activeSelf);
 			Assert.Null (GameObject.Find ("Teaser"));
 		} finally {

@@ -33,13 +33,13 @@ namespace AdMob {
 
         private void Setup(int _bType, float _x, float _y){
 
-			// With ads disabled, the new ad is hidden and removed from the list, yet AddAd below
-			// registers it again.
+			// With ads disabled, the new ad is hidden and never registered.
 			if (AdController.adSenseEnabled) {
 				Show();
 			} else {
 				Hide();
 				Destroy();
+				return;
 			}
 
             

@@ -22,10 +22,6 @@ public class UpoutavkaController : MonoBehaviour {
     	holdOnObject.SetActive(false);
 	}
 	
-    void Start () {
-    	Pass();
-    }
-
     void FixedUpdate ()
 	{
 		// With ads off for this site it passes once site data has arrived or under 5 seconds
