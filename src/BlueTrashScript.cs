@@ -19,8 +19,7 @@ public class BlueTrashScript : Container {
                 return true;
             }
         }
-        // Unlike the acceptance sound, the wrong sound ignores the sound setting.
-        if (wrongSound != null) {
+        if (MonoSingletonPersistent<AudioHandler>.GetInstance().SoundOn && wrongSound != null) {
             wrongSound.Play();
         }
         return false;

@@ -36,5 +36,6 @@ public class ButtonUpScript : MonoBehaviour
                 OnClick();
             }
         }
+        else mouseDown = false;
 	}
 }

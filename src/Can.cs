@@ -170,7 +170,7 @@ public class Can : MonoBehaviour {
 				}
 					if (canManager.mixCount <= 0) {
 						stepFinished=true;
-						if(this.audio.isPlaying){
+						if(this.audio!=null && this.audio.isPlaying){
 							this.audio.Stop();
 						}
 

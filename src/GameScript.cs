@@ -189,9 +189,8 @@ public class GameScript : MonoBehaviour {
                     }
                     else
                     {
-                        // A "false" sum draws a random result from 0 to 17, which can still equal
-                        // the real sum by chance.
-                        possibleStatements[i] = "FN" + pt1 + "+" + pt2 + "=" + Random.Range(0, 18);
+                        // A "false" sum draws a random result from 0 to 17 other than the real sum.
+                        possibleStatements[i] = "FN" + pt1 + "+" + pt2 + "=" + (pt1 + pt2 + Random.Range(1, 18)) % 18;
                     }
                 } else if (statmentType == "S")
                 {
@@ -222,6 +221,11 @@ public class GameScript : MonoBehaviour {
     /// </summary>
     public void AppendClick(bool val, int buttonId)
     {
+        // A click before the next statement is shown counts for nothing.
+        if (currentStatement == -1)
+        {
+            return;
+        }
         buttons[buttonId].OnClick();
         if (GetStatementRightVal(currentStatement) == val)
         {

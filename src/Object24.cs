@@ -75,6 +75,7 @@ public class Object24 : MonoBehaviour {
                 {
                     _toolItem.teleport(gameObject.transform.parent.position + initLocPos);
                 }
+                WasDrag = false;
             }
         }
         _toolItem.Anchor = anchor;

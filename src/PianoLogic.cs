@@ -10,6 +10,7 @@ public class PianoLogic : MonoBehaviour {
     public GameObject openedPiano;
     public GameObject notePrefab;
     private bool _zoomedIn;
+    private bool _bookHeld;
 
     public string[] sequence = new string[6];
     private float _noteTimeDistance = 2.8f;
@@ -54,13 +55,13 @@ public class PianoLogic : MonoBehaviour {
                 }
                 // This tests the parent now, because `gameObject` may already have been replaced
                 // in the key branch above.
-                if (gameObject.name.StartsWith("Book"))
+                if (gameObject.name.StartsWith("Book") && !_bookHeld)
                 {
+                    _bookHeld = true;
                     gameObject = gameObject.transform.parent.gameObject;
                     if (gameObject != null)
                     {
-                        // Clicking the book switches the zoom, but this runs on every tick the
-                        // mouse is held.
+                        // Pressing the book switches the zoom once until the button is released.
                         if (_zoomedIn)
                         {
                             sceneAnimControl.resumeAnimation();
@@ -75,6 +76,10 @@ public class PianoLogic : MonoBehaviour {
                 }
             }
 
+		}
+		else
+		{
+			_bookHeld = false;
 		}
 	}
     public void AppendNote(string s)

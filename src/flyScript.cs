@@ -236,7 +236,7 @@ public class flyScript : MonoBehaviour
                 wing0.eulerAngles = new Vector3(0f, 0f, def0.z);
             }
                 
-            if (wing1.eulerAngles.z != def0.z) 
+            if (wing1.eulerAngles.z != def1.z) 
             {
                 wing1.rotation = Quaternion.identity;
                 wing1.eulerAngles = new Vector3(0f, 0f, def1.z);

@@ -54,6 +54,7 @@ public class pipeScript : MonoBehaviour
                 rotate();
             }
         }
+        else mouseDown = false;
 	}
 
 	private void rotate()

@@ -738,6 +738,7 @@ public class LevelTests1 : GameTest
 				b.playerOwned = i < 2;
 			}
 		});
+		Assert.All (GameObject.Find ("quiz").GetComponent<GameScript> ().possibleStatements.Where (s => s [0] == 'F'), s => Assert.NotEqual (s [2] - '0' + s [4] - '0', int.Parse (s.Substring (6))));
 		tk2dTextMesh statement = GameObject.Find ("statement").GetComponent<tk2dTextMesh> (), score = GameObject.Find ("playerScore").GetComponent<tk2dTextMesh> ();
 		System.Func<bool> right = () => {
 			string[] n = statement.text.Split ('+', '=');

@@ -401,6 +401,14 @@ public class LevelTests2 : GameTest
 		Host.Run (60);
 		Assert.True (zoom.paused);
 		Assert.True (zoom.animation.isPlaying);
+		Host.SetMouseButton (0, true);
+		Host.Run (2);
+		Host.SetMouseButton (0, false);
+		Host.Run (60);
+		Assert.False (zoom.paused || zoom.animation.isPlaying);
+		Tap (new Vector3 (1400, 900));
+		Host.Run (60);
+		Assert.True (zoom.paused);
 		Func<string, Vector3> key = n => new Vector3 (400 + 150 * "CDEFG".IndexOf (n), 400);
 		Tap (key ("C"));
 		Tap (key ("E"));
@@ -559,7 +567,7 @@ public class LevelTests2 : GameTest
 			for (int i = 0; i < 3; i++) {
 				GameObject can = Go ("can" + i, 1200 + 225 * i, 400);
 				Sprite (can, 150, 200);
-				can.AddComponent<AudioSource> ();
+				if (i < 2) can.AddComponent<AudioSource> ();
 				Add<Can> (can, c => { c.canManager = m; c.key = i == 1 ? key : null; });
 			}
 		});
