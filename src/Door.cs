@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Name of the object that must be placed inside for the door to open; canPutInObject accepts only
-/// this name.
+/// this name, and key2 when it is required.
 /// </summary>
 public class Door : Container 
 {
@@ -26,10 +26,10 @@ public class Door : Container
 	public bool withLock=true;
 	
 	/// <summary>
-	/// Only the object named by key can be put in; key2 is never accepted here.
+	/// Only the object named by key can be put in, and the one named by key2 when it is required.
 	/// </summary>
 	public override bool canPutInObject(GameObject o) {
-		if (o.name.Equals (key)) {
+		if (o.name.Equals (key) || (key2Required && o.name.Equals (key2))) {
 				return true;
 		}
 		return false;
@@ -60,9 +60,8 @@ public class Door : Container
 					opened = true;
 
 					if (withLock) {
-						// A null unlockSprite falls back to "door-o"; an empty string is not
-						// replaced.
-						if (unlockSprite == null) {
+						// A null or empty unlockSprite falls back to "door-o".
+						if (string.IsNullOrEmpty (unlockSprite)) {
 							unlockSprite = "door-o";
 						}
 

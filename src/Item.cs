@@ -85,10 +85,12 @@ public class Item : ClickableObject {
                                 {
                                     tempContainer.putAnGameObjectInside(_o);
                                     inContainer = true;
+                                    updateTimer = 30;
                                     // z + 5 is kept as the destination, but moving only changes x
                                     // and y.
                                     moveToDestination(new Vector3(obj.transform.position.x, obj.transform.position.y, obj.transform.position.z + 5));
                                     CustomMouseManager.objectInDrag = null;
+                                    break;
                                 }
                             }
                         }

@@ -246,7 +246,7 @@ public class ToolItem : ClickableObject {
                 Animation tankAnim = _o.GetComponent<Animation>();
                 tankAnim.Play();
                 _tran.eulerAngles = new Vector3(0, 0, (float)0);
-                _tran.position = new Vector3(-300 + _tran.position.x + Mathf.Cos((ACTION_STATE + 1.57f) * 2) * 20, -100 + _tran.position.y, _tran.position.z - 500);
+                _tran.position = new Vector3(-300 + _tran.position.x + Mathf.Cos((ACTION_STATE + 1.57f) * 2) * 20, -100 + _tran.position.y, lockedPosition.z - 500);
             }
 
             else if (ANIMATION_TYPE == 10)

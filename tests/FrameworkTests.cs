@@ -65,6 +65,9 @@ public class FrameworkTests : GameTest
 			bin.ObjectToPutIn = cup; bin.reqName = bin.modName = "cupState";
 			Door door = Add<Door> ("door", 850, 500, "door", "door-open");
 			door.key = "key"; door.unlockSprite = "door-open";
+			Add<Predmet> ("bolt", 1350, 1000); Add<Predmet> ("latch", 1600, 1000);
+			Door gate = Add<Door> ("gate", 1600, 500, "gate", "gate-open");
+			gate.key = "bolt"; gate.key2Required = true; gate.key2 = "latch"; gate.unlockSprite = "gate-open";
 			ContainerWithAnimation dish = Add<ContainerWithAnimation> ("dish", 1100, 500);
 			dish.ObjectToPutIn = milk; dish.reqName = dish.modName = "dogDishState"; dish.anim_name = "fill";
 			dish.gameObject.AddComponent<Animation> ().AddClip (new AnimationClip ("fill", 1f), "fill");
@@ -82,6 +85,12 @@ public class FrameworkTests : GameTest
 		Assert.True (F ("door").GetComponent<Door> ().opened);
 		Assert.Equal ("door-open", Spr ("door"));
 		Assert.Equal (472, P ("door").y);
+		Move ("bolt", 1600, 500);
+		Host.Run (5);
+		Assert.False (F ("gate").GetComponent<Door> ().opened);
+		Move ("latch", 1600, 500);
+		Host.Run (5);
+		Assert.Equal ("gate-open", Spr ("gate"));
 		Move ("milk", 1100, 500);
 		Assert.True (F ("dish").animation.isPlaying);
 		Assert.Equal (0, Val ("dogDishState"));
@@ -149,7 +158,18 @@ public class FrameworkTests : GameTest
 			OnObjectUseDisableAnother lamp = Add<OnObjectUseDisableAnother> ("lamp", 1350, 600);
 			lamp.ToolToChange = hammer.gameObject; lamp.objectToChange = light; lamp.EnableOrDisable = true;
 			lamp.reqName0 = "plank0"; lamp.reqValue0 = 1; lamp.modName0 = "brushState"; lamp.modValue0 = 1;
+			Nastroj tank = Tool ("tank", 1700);
+			tank.ACTION_ANIMATION = 9;
+			tank.gameObject.AddComponent<Animation> ().AddClip (new AnimationClip ("pour", 1f), "pour");
+			SimpleOnObjectUse pot = Add<SimpleOnObjectUse> ("pot", 1700, 600);
+			pot.ToolToChange = tank.gameObject; pot.reqName = pot.modName = "plank0-0"; pot.modValue = 1;
 		});
+		// The tank is drawn 500 in front of its depth while it pours.
+		Move ("tank", 1700, 600);
+		Host.Run (5);
+		Assert.Equal (-500, P ("tank").z);
+		Host.Run (10);
+		Assert.Equal (1, Val ("plank0-0"));
 		Move ("hammer", 1350, 600);
 		Host.Run (20);
 		At ("hammer", 600, 1000);
