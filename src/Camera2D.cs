@@ -151,8 +151,8 @@ using UnityEngine;
 
 			_cameraPos = _camera.transform.position;
 			
-			// Starts fully zoomed out. _zoom keeps its field value until CheckForZoom changes it.
-			_camera.orthographicSize = _maxOrthoSize;
+			// Starts fully zoomed out.
+			_camera.orthographicSize = _zoom = _maxOrthoSize;
 		}
 		
 		bool _renewLocalY = false;
@@ -168,7 +168,7 @@ using UnityEngine;
 
 			// Smoothing: new = (input + 3 × old) / 4. With no input, an offset of 8 becomes 6,
 			// then 4.5.
-			_touchOffset 	= ( ( _touch.difference * moveSpeed * _zoom * 768f / 2.3f ) + _touchOffset + _touchOffset + _touchOffset ) / 4;
+			_touchOffset 	= ( ( _touch.difference * moveSpeed * _zoom / 2.3f ) + _touchOffset + _touchOffset + _touchOffset ) / 4;
 
 			if(Input.GetKey("down"))
 				_touchOffset.y -= 10;

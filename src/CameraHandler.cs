@@ -127,10 +127,11 @@ public class CameraHandler {
 		
 		if(DEST != null){
 			
-			// Arrival compares x and y in 20-unit cells and ignores zoom. For example, 395 and 381
-			// both give 19, so the move ends there.
+			// Arrival compares x and y in 20-unit cells and zoom to within 0.01. For example, 395
+			// and 381 both give 19.
 			if((int)CURRENT.position.x / 20 == (int)DEST.position.x /20 &&
-			   (int)CURRENT.position.y / 20 == (int)DEST.position.y /20){
+			   (int)CURRENT.position.y / 20 == (int)DEST.position.y /20 &&
+			   Mathf.Abs(CURRENT.ZOOM - DEST.ZOOM) < 0.01f){
 				
 				DEST = null;
 				
@@ -179,6 +180,7 @@ public class CameraHandler {
 	public static void moveTo(CameraState destination, int _movementType, float _movementSpeed){
 		PAST_CURRENT = new CameraState();
 		PAST_CURRENT.position = new Vector3(CURRENT.position.x, CURRENT.position.y, CURRENT.position.z);
+		PAST_CURRENT.ZOOM = CURRENT.ZOOM;
 
 		DEST = destination;
 		movementType = _movementType;

@@ -82,14 +82,6 @@ public class GameController : MonoBehaviour
 		
 		CustomMouseManager.progress ();
 		
-	}
-	
-	
-	private void FixedUpdate ()
-	{
-		IOHandler.ProgressClass ();
-		LevelHandler.getHandler().progress();
-		
 		// Only on scene 0: a press with a room open (roomPtr not -1) closes it and resets zoom; a
 		// press with no room open quits.
 		if (Input.GetKeyDown (KeyCode.Escape) && (LevelHandler.getHandler().currentLevel == 0)) {
@@ -100,6 +92,13 @@ public class GameController : MonoBehaviour
 						Application.Quit ();
 				}
 		}
+	}
+	
+	
+	private void FixedUpdate ()
+	{
+		IOHandler.ProgressClass ();
+		LevelHandler.getHandler().progress();
 	}
 
 

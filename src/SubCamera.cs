@@ -46,9 +46,6 @@ public class SubCamera : MonoBehaviour {
 	void FixedUpdate () {
         if (upperRight)
         {
-            // Resets each step to the anchor origin, so the Start adjustment does not last once
-            // FixedUpdate runs.
-            VisiblePos = new Vector3(0f, 0f, 10);
             // Slides in only while roomPtr is -1, otherwise out, moving a tenth of the remaining
             // gap each step.
             if (LevelMap.roomPtr == -1)

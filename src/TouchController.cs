@@ -20,7 +20,7 @@ public class TouchController : MonoSingleton<TouchController> {
 		difference = Vector2.zero;
 		if (_held && Input.GetMouseButton (0) && cam != null) {
 			// World units per pixel over Camera2D's factor.
-			float scale = 2f * cam.GetComponent<Camera> ().orthographicSize / Screen.height / (cam.moveSpeed * cam.zoom * 768f / 2.3f);
+			float scale = 2f * cam.GetComponent<Camera> ().orthographicSize / Screen.height / (cam.moveSpeed * cam.zoom / 2.3f);
 			difference = new Vector2 (position.x - _lastPosition.x, position.y - _lastPosition.y) * scale;
 		}
 		_held = Input.GetMouseButton (0);

@@ -174,7 +174,13 @@ public class CoreTests : GameTest
 		Assert.Equal (0, Application.loadedLevel);
 		Assert.Equal (-1, LevelMap.roomPtr);
 		Send ("RoomZ", "OnClick");
-		Key (KeyCode.Escape);
+		// A frame of two physics steps handles the press once.
+		Host.frameTime = 0.04f;
+		try {
+			Key (KeyCode.Escape);
+		} finally {
+			Host.frameTime = 0.02f;
+		}
 		Assert.Equal (-1, LevelMap.roomPtr);
 		Assert.False (RoomSelectObject.zoomedIn || LevelMap.opened || Host.quit);
 		Assert.Empty (Host.exceptions);
@@ -443,7 +449,7 @@ public class CoreTests : GameTest
 		Transform parent = c.cameraParent;
 		tk2dUIScrollbar bar = c.scrollbar;
 		Assert.Equal (1536, Camera.main.orthographicSize);
-		Pinch (10, 40);
+		Pinch (10, 104);
 		Assert.Equal (500, c.zoom);
 		Pinch (-12, 14);
 		Assert.Equal (668, c.zoom, 2);
@@ -477,13 +483,13 @@ public class CoreTests : GameTest
 		Assert.Equal (868, parent.position.y, 0);
 
 		Transform panel = GameObject.Find ("Panel").transform;
-		Assert.Equal (0, panel.localPosition.x, 1);
+		Assert.Equal (-275, panel.localPosition.x, 1);
 		Send ("RoomZ", "OnClick");
 		Host.Run (30);
 		Assert.InRange (panel.localPosition.x, 3100, 3200);
 		Key (KeyCode.Escape);
 		Host.Run (60);
-		Assert.InRange (panel.localPosition.x, 0, 10);
+		Assert.InRange (panel.localPosition.x, -275, -265);
 		Assert.Empty (Host.exceptions);
 	}
 }
