@@ -132,15 +132,15 @@ public class GameController : MonoBehaviour
 	public static Rect BoundsToScreenRect (Bounds bounds)
 	{
 	    // Cache the min and max corners of the Bounds
-	    Vector3 cen = bounds.min;
-	    Vector3 ext = bounds.max;
+	    Vector3 min = bounds.min;
+	    Vector3 max = bounds.max;
 	 
 	    // Determine the screen coordinates and x/y minimums of the
 	    // upper-left and lower-right corners of the Bounds
-	    Vector3 point1 = Camera.main.WorldToScreenPoint (new Vector3 (cen.x, ext.y, 0));
+	    Vector3 point1 = Camera.main.WorldToScreenPoint (new Vector3 (min.x, max.y, 0));
 	    // Uses the top-left and bottom-right corners with z dropped. Y is flipped because Rect
 	    // counts from the top and screen points from the bottom.
-	    Vector3 point2 = Camera.main.WorldToScreenPoint (new Vector3 (ext.x, cen.y, 0));
+	    Vector3 point2 = Camera.main.WorldToScreenPoint (new Vector3 (max.x, min.y, 0));
 	 
 	    // Return as a Rect
 	    return new Rect (point1.x, Screen.height - point1.y, point2.x - point1.x, point1.y - point2.y);
@@ -149,13 +149,13 @@ public class GameController : MonoBehaviour
 	public static Vector3 BoundsToSize (Bounds bounds)
 	{
 	    // Cache the min and max corners of the Bounds
-	    Vector3 cen = bounds.min;
-	    Vector3 ext = bounds.max;
+	    Vector3 min = bounds.min;
+	    Vector3 max = bounds.max;
 	 
 	    // Determine the upper-left and lower-right corners of the Bounds
-	    Vector3 point1 = new Vector3 (cen.x, ext.y, 0);
+	    Vector3 point1 = new Vector3 (min.x, max.y, 0);
 	    // With min (0,0) and max (2,3) this yields width 2, height 3.
-	    Vector3 point2 = new Vector3 (ext.x, cen.y, 0);
+	    Vector3 point2 = new Vector3 (max.x, min.y, 0);
 	 
 	    
 	    // Return width and height as a Vector3
