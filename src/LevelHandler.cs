@@ -816,7 +816,7 @@ public class LevelHandler {
 				// counts as an open but uncompleted attempt only while levelCompletetion is 0.
 				// When currentLevel is -1, getLevelData returns -9999, so no event is sent.
 				appendData ("levelTimeSpent", getLevelData ("levelTimeSpent") + ((int)(levelTime * 1000f)));	
-				appendData ("levelRestarts", getLevelData ("levelRestarts") + ((int)(1f)));	
+				appendData ("levelRestarts", getLevelData ("levelRestarts") + 1);	
 				
 				if (getLevelData ("levelCompletetion") == 0) {
 					TrackDataCheese dat = new TrackDataCheese (currentLevel, 
@@ -936,7 +936,7 @@ public class LevelHandler {
 			}
 			positionInLevel = int.Parse(_levelId[1] + string.Empty);
 		}
-		return (int)(chapter * 5 + positionInLevel + (chapter == 7 ? 2 : 0));
+		return chapter * 5 + positionInLevel + (chapter == 7 ? 2 : 0);
 	}
 
 	/// <summary>
