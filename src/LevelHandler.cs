@@ -75,12 +75,12 @@ public class LevelHandler {
 			// Index 0 and the null slots are not written. Each written level is keyed "LEVEL "
 			// plus its index.
 			if (levelData[i]!=null && i != 0){
-				JSONObject json2 = new JSONObject (JSONObject.Type.OBJECT);
-				json2.AddField ("levelCompletetion", getLevelData (i, "levelCompletetion"));
-				json2.AddField ("levelStar", getLevelData (i, "levelStar"));
-				json2.AddField ("levelRestarts", getLevelData (i, "levelRestarts"));
-				json2.AddField ("levelTimeSpent", getLevelData (i, "levelTimeSpent"));
-				json.AddField("LEVEL " + i, json2);
+				JSONObject levelJson = new JSONObject (JSONObject.Type.OBJECT);
+				levelJson.AddField ("levelCompletetion", getLevelData (i, "levelCompletetion"));
+				levelJson.AddField ("levelStar", getLevelData (i, "levelStar"));
+				levelJson.AddField ("levelRestarts", getLevelData (i, "levelRestarts"));
+				levelJson.AddField ("levelTimeSpent", getLevelData (i, "levelTimeSpent"));
+				json.AddField("LEVEL " + i, levelJson);
 			}
 		}
 		return json;
