@@ -50,9 +50,9 @@ public class CustomMouseManager {
 			_recalculateTimer = 500;
 			_totalClickAmount = 0;
 			for(int i = 1; i <= 35; i ++){
-				int _clickAmount = LevelHandler.getHandler().getLevelData(i, "levelCompletetion");
-				if(_clickAmount > 0){
-					_totalClickAmount += _clickAmount;
+				int levelClickAmount = LevelHandler.getHandler().getLevelData(i, "levelCompletetion");
+				if(levelClickAmount > 0){
+					_totalClickAmount += levelClickAmount;
 				}
 			}
 		}
