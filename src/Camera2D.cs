@@ -189,10 +189,10 @@ using UnityEngine;
 				moved = true;
 			}
 
-			float orthoSize = 2 * _camera.orthographicSize;
-			float aspectWidth  = orthoSize * _camera.aspect;
+			float viewHeight = 2 * _camera.orthographicSize;
+			float viewWidth  = viewHeight * _camera.aspect;
 			
-			Vector2 halfSize = new Vector2( aspectWidth * 0.5f, orthoSize * 0.5f );
+			Vector2 halfSize = new Vector2( viewWidth * 0.5f, viewHeight * 0.5f );
 			Bounds areaBounds = _levelObjectsContainer.collider.bounds;
 
 			float delta;
