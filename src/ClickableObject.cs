@@ -101,11 +101,11 @@ public class ClickableObject
         }
 
         // Unlike hoverTest this needs a sprite; without one it fails here.
-        Bounds _spriteBounds = sprite.GetUntrimmedBounds();
+        Bounds bounds = sprite.GetUntrimmedBounds();
 
         if (_spriteRadius == -1)
         {
-            _spriteRadius = (Mathf.Sqrt((float)(_spriteBounds.size.x * _spriteBounds.size.x + _spriteBounds.size.y * _spriteBounds.size.y)) / 3);
+            _spriteRadius = (Mathf.Sqrt((float)(bounds.size.x * bounds.size.x + bounds.size.y * bounds.size.y)) / 3);
         }
         if (_spriteRadius < 0)
         {
