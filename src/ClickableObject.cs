@@ -70,7 +70,7 @@ public class ClickableObject
         // by 400 gives 500 / 3 ≈ 166.7.
         if (_spriteRadius == -1)
         {
-            _spriteRadius = (Mathf.Sqrt((float)(_spriteBounds.size.x * _spriteBounds.size.x + _spriteBounds.size.y * _spriteBounds.size.y)) / 3);
+            _spriteRadius = (Mathf.Sqrt(_spriteBounds.size.x * _spriteBounds.size.x + _spriteBounds.size.y * _spriteBounds.size.y) / 3);
         }
         if (_spriteRadius < 0)
         {
@@ -78,8 +78,8 @@ public class ClickableObject
         }
 
         Vector3 mousPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        float dist = Mathf.Sqrt((float)((_tran.position.x + _anchor.x - mousPos.x) * (_tran.position.x + _anchor.x - mousPos.x) +
-                                 (_tran.position.y + _anchor.y - mousPos.y) * (_tran.position.y + _anchor.y - mousPos.y)));
+        float dist = Mathf.Sqrt((_tran.position.x + _anchor.x - mousPos.x) * (_tran.position.x + _anchor.x - mousPos.x) +
+                                 (_tran.position.y + _anchor.y - mousPos.y) * (_tran.position.y + _anchor.y - mousPos.y));
 
         // Radius is at least 70 world units so small sprites stay clickable.
         if (_spriteRadius < 70) _spriteRadius = 70;
@@ -105,7 +105,7 @@ public class ClickableObject
 
         if (_spriteRadius == -1)
         {
-            _spriteRadius = (Mathf.Sqrt((float)(bounds.size.x * bounds.size.x + bounds.size.y * bounds.size.y)) / 3);
+            _spriteRadius = (Mathf.Sqrt(bounds.size.x * bounds.size.x + bounds.size.y * bounds.size.y) / 3);
         }
         if (_spriteRadius < 0)
         {

@@ -111,7 +111,7 @@ public class Item : ClickableObject {
             { _rigi.isKinematic = true; }
 
             // Eases toward 0.005; the renderer is hidden once the scale drops to 0.3.
-            scaleBonus += ((float)0.005 - scaleBonus) / 5;
+            scaleBonus += (0.005f - scaleBonus) / 5;
             if (scaleBonus <= 0.3f)
             {
                 _rendr.enabled = false;

@@ -229,14 +229,14 @@ public class ToolItem : ClickableObject {
             //7
             else if (ANIMATION_TYPE == 7)
             {
-                _tran.eulerAngles = new Vector3(0, 0, Mathf.Cos(ACTION_STATE) * 20 + (float)45);
+                _tran.eulerAngles = new Vector3(0, 0, Mathf.Cos(ACTION_STATE) * 20 + 45);
                 _tran.position = new Vector3(220 + _tran.position.x + Mathf.Cos(ACTION_STATE) * 30, 155 + _tran.position.y + Mathf.Cos((ACTION_STATE) * 1) * 45, _tran.position.z);
             }
 
             else if (ANIMATION_TYPE == 8)
             {
                 _tran.eulerAngles = new Vector3(0, 0, Mathf.Cos(ACTION_STATE * 8) * 10);
-                _tran.position = new Vector3(_tran.position.x + Mathf.Cos((ACTION_STATE + 1.57f) * 8) * 20, _tran.position.y + Mathf.Cos((ACTION_STATE) * 2) * 25 + Mathf.Cos((ACTION_STATE + 1.57f) * 8) * 30, (float)-8);
+                _tran.position = new Vector3(_tran.position.x + Mathf.Cos((ACTION_STATE + 1.57f) * 8) * 20, _tran.position.y + Mathf.Cos((ACTION_STATE) * 2) * 25 + Mathf.Cos((ACTION_STATE + 1.57f) * 8) * 30, -8);
             }
 
             else if (ANIMATION_TYPE == 9)
@@ -245,7 +245,7 @@ public class ToolItem : ClickableObject {
                 // throws.
                 Animation tankAnim = _o.GetComponent<Animation>();
                 tankAnim.Play();
-                _tran.eulerAngles = new Vector3(0, 0, (float)0);
+                _tran.eulerAngles = new Vector3(0, 0, 0);
                 _tran.position = new Vector3(-300 + _tran.position.x + Mathf.Cos((ACTION_STATE + 1.57f) * 2) * 20, -100 + _tran.position.y, lockedPosition.z - 500);
             }
 
@@ -294,7 +294,7 @@ public class ToolItem : ClickableObject {
             {
                 _o.collider.enabled = true;
             }
-            scaleBonus += (1f - scaleBonus) / (float)5;
+            scaleBonus += (1f - scaleBonus) / 5;
         }
 
         if (!Input.GetMouseButton(0))
