@@ -38,9 +38,9 @@ public class OnDragTranslate : MonoBehaviour
 			}
 			else if (this.beingDrag)
 			{
-				Vector3 vector = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+				Vector3 cursor = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				// Keeps the original z so layering is unchanged while dragging.
-				base.transform.position = new Vector3(vector.x, vector.y, base.transform.position.z);
+				base.transform.position = new Vector3(cursor.x, cursor.y, base.transform.position.z);
 			}
 		}
 		else if (this.beingDrag)
@@ -50,16 +50,16 @@ public class OnDragTranslate : MonoBehaviour
 			// With no colliders listed the object stays wherever it is dropped.
 			if (this.colliders.Length > 0)
 			{
-				bool flag = true;
+				bool droppedOutside = true;
 				foreach (Collider2D collider2D in this.colliders)
 				{
 					if (collider2D.OverlapPoint(new Vector2(base.transform.position.x, base.transform.position.y)))
 					{
-						flag = false;
+						droppedOutside = false;
 						break;
 					}
 				}
-				if (flag)
+				if (droppedOutside)
 				{
 					this.returnBack();
 				}
