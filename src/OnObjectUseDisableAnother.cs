@@ -66,13 +66,12 @@ public class OnObjectUseDisableAnother : Container
 				// Activated first so the fade-in is visible.
 				this.objectToChange.SetActive(this.EnableOrDisable);
 			}
-			tk2dSprite[] componentsInChildren = this.objectToChange.GetComponentsInChildren<tk2dSprite>();
-			foreach (tk2dSprite tk2dSprite in componentsInChildren)
+			foreach (tk2dSprite sprite in this.objectToChange.GetComponentsInChildren<tk2dSprite>())
 			{
-				if (tk2dSprite != null)
+				if (sprite != null)
 				{
-					tk2dSprite.color = new Color(tk2dSprite.color.r, tk2dSprite.color.g, tk2dSprite.color.b, this._alpha);
-					tk2dSprite.ForceBuild();
+					sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, this._alpha);
+					sprite.ForceBuild();
 				}
 			}
 			// 0.02 per step, so about 50 steps for a full fade.
