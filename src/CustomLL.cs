@@ -1,7 +1,7 @@
 using UnityEngine;
 public class CustomLL{
 	
-	private GameObject[] array = new GameObject[0];
+	private GameObject[] slots = new GameObject[0];
 	
 	public CustomLL(int size){
 		
@@ -11,7 +11,7 @@ public class CustomLL{
 	
 	private bool checkUpToSize(int i){
 		
-		if(array.Length >= i){
+		if(slots.Length >= i){
 			
 			return true;
 			
@@ -23,14 +23,14 @@ public class CustomLL{
 	
 	public int getSize(){
 		
-		return array.Length;
+		return slots.Length;
 		
 	}
 	
 	private int getFreePos(){
 		
-		for(int i = 0; i < array.Length; i ++){
-			if(array[i] == null){
+		for(int i = 0; i < slots.Length; i ++){
+			if(slots[i] == null){
 				
 				return i;
 				
@@ -46,17 +46,17 @@ public class CustomLL{
 	/// </summary>
 	private void fixSize(int size){
 		
-		if(array.Length!= size){
+		if(slots.Length!= size){
 			
 			GameObject[] newArray = new GameObject[size];
 			
-			for(int i = 0; i < array.Length; i ++){
+			for(int i = 0; i < slots.Length; i ++){
 				
-				newArray[i] = array[i];
+				newArray[i] = slots[i];
 				
 			}
 			
-			array = newArray;
+			slots = newArray;
 			
 		}
 		
@@ -92,12 +92,12 @@ public class CustomLL{
 	
 	public GameObject Get(int ptr){
 		
-		return array[ptr];
+		return slots[ptr];
 		
 	}
 
 	public bool contains(string objectName){
-		foreach(GameObject g in array){
+		foreach(GameObject g in slots){
 			if(g != null){
 				
 				if(g.name.Equals(objectName)){
@@ -111,7 +111,7 @@ public class CustomLL{
 	
 	public void Set(GameObject o, int ptr){
 		
-		array[ptr] = o;
+		slots[ptr] = o;
 		
 	}
 	
