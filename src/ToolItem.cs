@@ -136,26 +136,26 @@ public class ToolItem : ClickableObject {
             if (ACTION_STATE <= 0)
             {
                 //find nearest Container
-                foreach (Container tempContainer2 in ACTION_containers)
+                foreach (Container testContainer in ACTION_containers)
                 {
                     if (ACTION_container != null)
                     {
                         float distActiveContainer = Vector3.Distance(_o.transform.position, ACTION_container.transform.position);
-                        float distTestContainer = Vector3.Distance(_o.transform.position, tempContainer2.transform.position);
+                        float distTestContainer = Vector3.Distance(_o.transform.position, testContainer.transform.position);
 
                         // On level 32 the lowest z wins over distance.
                         if (LevelHandler.getHandler().currentLevel == 32)
                         {
-                            if (tempContainer2.transform.position.z < ACTION_container.transform.position.z)
+                            if (testContainer.transform.position.z < ACTION_container.transform.position.z)
                             {
-                                ACTION_container = tempContainer2;
+                                ACTION_container = testContainer;
                             }
                         }
                         else
                         {
                             if (distTestContainer < distActiveContainer)
                             {
-                                ACTION_container = tempContainer2;
+                                ACTION_container = testContainer;
                             }
                         }
                     }
