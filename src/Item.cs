@@ -30,10 +30,10 @@ public class Item : ClickableObject {
     /// Default scale and home position are captured here, so later scale changes are multiplied
     /// onto the original.
     /// </summary>
-    public Item(GameObject obj, string _ItemName)
+    public Item(GameObject obj, string itemName)
         : base(obj)
     {
-        name = _ItemName;
+        name = itemName;
         _defaultScale = _tran.localScale;
         lockedPosition = obj.transform.position;
 

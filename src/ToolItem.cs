@@ -38,10 +38,10 @@ public class ToolItem : ClickableObject {
     public bool beingDrag = false;
     public bool playSound = false;
 
-    public ToolItem(GameObject obj, string _ItemName)
+    public ToolItem(GameObject obj, string itemName)
         : base(obj)
     {
-        _name = _ItemName;
+        _name = itemName;
         _defaultScale = _tran.localScale;
         lockedPosition = obj.transform.position;
         lockedRotation = obj.transform.rotation;
