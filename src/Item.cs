@@ -225,8 +225,7 @@ public class Item : ClickableObject {
 			    _rigi.isKinematic = true;
 			}
 			
-		    Vector3 tpos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            moveToDestination(tpos);
+		    moveToDestination(Camera.main.ScreenToWorldPoint(Input.mousePosition));
 		}
 	}
 

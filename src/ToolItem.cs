@@ -365,8 +365,7 @@ public class ToolItem : ClickableObject {
                 _rigi.isKinematic = true;
             }
 
-            Vector3 tpos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            moveToDestination(tpos);
+            moveToDestination(Camera.main.ScreenToWorldPoint(Input.mousePosition));
         }
     }
 
