@@ -114,8 +114,8 @@ namespace AdMob {
 			get{
 				// Screen size in inches. Either side over 6 counts as a tablet; for example, 1536
 				// px at 264 dpi is about 5.8.
-				float width = ((float)Screen.width) / Screen.dpi;
-				float height = ((float)Screen.height) / Screen.dpi;
+				float width = Screen.width / Screen.dpi;
+				float height = Screen.height / Screen.dpi;
 
 				Debug.Log("Width in inches: " + width);
 				Debug.Log("Height in inches: " + height);
