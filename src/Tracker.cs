@@ -67,16 +67,16 @@ public class Tracker : MonoSingletonPersistent<Tracker> {
 				else
 				{	
 					Debug.Log ("Tracker: Sending tracker data...");
-					JSONObject obj = new JSONObject(JSONObject.Type.OBJECT);
-					obj.AddField ("app", appID);
-					obj.AddField ("datahash", MD5(_deviceID + salt)) ;
-					obj.AddField ("userhash", _deviceID);
-					obj.AddField ("os", SystemInfo.operatingSystem);
-					obj.AddField ("version", BuildHandler.AppVersion);
-					obj.AddField ("lang", Application.systemLanguage.ToString());
-					obj.AddField ("devicetype",SystemInfo.deviceModel.ToString());
+					JSONObject payload = new JSONObject(JSONObject.Type.OBJECT);
+					payload.AddField ("app", appID);
+					payload.AddField ("datahash", MD5(_deviceID + salt)) ;
+					payload.AddField ("userhash", _deviceID);
+					payload.AddField ("os", SystemInfo.operatingSystem);
+					payload.AddField ("version", BuildHandler.AppVersion);
+					payload.AddField ("lang", Application.systemLanguage.ToString());
+					payload.AddField ("devicetype",SystemInfo.deviceModel.ToString());
 					// Last value given to SetMaxLevel, or 0 if it was never called.
-					obj.AddField ("maxlevel",  _maxLevel);
+					payload.AddField ("maxlevel",  _maxLevel);
 					
 					
 					
@@ -90,10 +90,10 @@ public class Tracker : MonoSingletonPersistent<Tracker> {
 					}
 					
 					if(data != null) {
-						obj.AddField("levels", data);
+						payload.AddField("levels", data);
 						
 						// The whole payload travels escaped in the query string.
-						string url = _host + "?data=" + WWW.EscapeURL(obj.print ());
+						string url = _host + "?data=" + WWW.EscapeURL(payload.print ());
 						
 						WWW trackerRequest = new WWW(url);
 						
