@@ -69,39 +69,39 @@ public class GameScript : MonoBehaviour {
         }else if(newStatement[1] == 'S')
         {
             textStatement.text = "=";
-            // one and two hold relative shape sizes (square 1, circle 0.78, triangle 0.5) but are
-            // not read later.
-            float one = 1.0f;
-            float two = 1.0f;
+            // leftSize and rightSize hold relative shape sizes (square 1, circle 0.78, triangle 0.5)
+            // but are not read later.
+            float leftSize = 1.0f;
+            float rightSize = 1.0f;
             if (newStatement[3] == '0')
             {
                 _leftOne = (GameObject)Instantiate(square);
-                one = 1.0f;
+                leftSize = 1.0f;
             } 
             if (newStatement[3] == '1')
             {
                 _leftOne = (GameObject)Instantiate(circle);
-                one = 0.78f;
+                leftSize = 0.78f;
             }
             if (newStatement[3] == '2')
             {
                 _leftOne = (GameObject)Instantiate(triangle);
-                one = 0.5f;
+                leftSize = 0.5f;
             }
             if (newStatement[5] == '0')
             {
                 _rightOne = (GameObject)Instantiate(square);
-                two = 1.0f;
+                rightSize = 1.0f;
             }
             if (newStatement[5] == '1')
             {
                 _rightOne = (GameObject)Instantiate(circle);
-                two = 0.78f;
+                rightSize = 0.78f;
             }
             if (newStatement[5] == '2')
             {
                 _rightOne = (GameObject)Instantiate(triangle);
-                two = 0.5f;
+                rightSize = 0.5f;
             }
             // A shape code other than 0, 1 or 2 leaves _leftOne or _rightOne null, and these lines
             // then throw.
@@ -147,8 +147,8 @@ public class GameScript : MonoBehaviour {
     /// ignored.
     /// </summary>
     private bool GetStatementRightVal(int ptr) {
-        string currentStatement = possibleStatements[this.currentStatement];
-        if (currentStatement[0] == 'T')
+        string statement = possibleStatements[this.currentStatement];
+        if (statement[0] == 'T')
         {
             return true;
         }
@@ -271,11 +271,11 @@ public class GameScript : MonoBehaviour {
         {
             // When time runs out, the ghost answers: correctly 80% of the time, wrongly 20% of the
             // time.
-            bool currentStatement = GetStatementRightVal(this.currentStatement);
+            bool rightVal = GetStatementRightVal(this.currentStatement);
             if (Random.Range(0, 100) < 20)
-                AppendClick(!currentStatement, currentStatement ? ghostFal : ghostTru);
+                AppendClick(!rightVal, rightVal ? ghostFal : ghostTru);
             else
-                AppendClick(currentStatement, currentStatement ? ghostTru : ghostFal);
+                AppendClick(rightVal, rightVal ? ghostTru : ghostFal);
             // Loads the next statement right away, because AppendClick has just cleared it.
             GetNewStatement();
         }
