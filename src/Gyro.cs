@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class Gyro : MonoBehaviour {
-	ScreenOrientation onEnabled;
+	ScreenOrientation orientationOnEnable;
 	// Use this for initialization
 	void Start () {
 	
@@ -11,11 +11,11 @@ public class Gyro : MonoBehaviour {
 	void FixedUpdate () {
 		// This result is always replaced by true on the next line, so the renderers end up
 		// disabled.
-		bool visible = ((onEnabled != Screen.orientation) ? true : false);
-		visible = true;
-		this.renderer.enabled = !visible;
+		bool hidden = ((orientationOnEnable != Screen.orientation) ? true : false);
+		hidden = true;
+		this.renderer.enabled = !hidden;
 		foreach (Renderer rend in GetComponentsInChildren<Renderer>()) {
-			rend.enabled = !visible; 
+			rend.enabled = !hidden; 
 		}
 
 	}
@@ -25,7 +25,7 @@ public class Gyro : MonoBehaviour {
 	/// enabled.
 	/// </summary>
 	void OnEnable() {
-		onEnabled = Screen.orientation;
+		orientationOnEnable = Screen.orientation;
 		FixedUpdate();
 	}
 
