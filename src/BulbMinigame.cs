@@ -71,8 +71,8 @@ public class BulbMinigame : MonoBehaviour {
 		if (_unlockDelay <= 0) {
 			
 			objectToUnlock.SetActive(true);
-			foreach(MonoBehaviour key in objectToUnlock.GetComponents<MonoBehaviour>()){
-				key.enabled=true;
+			foreach(MonoBehaviour behaviour in objectToUnlock.GetComponents<MonoBehaviour>()){
+				behaviour.enabled=true;
 			}
 			objectToLock.SetActive(false);
 			
@@ -155,7 +155,7 @@ public class BulbMinigame : MonoBehaviour {
 	
 	
 	void CalculatePath () {
-		Bulb _sb = GetSourceBulb ();
+		GetSourceBulb ();
 		
 		// Repeats until every bulb is wired to an already reachable neighbour; the source counts
 		// once via GetSourceBulb.

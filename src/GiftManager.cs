@@ -11,7 +11,6 @@ public class GiftManager : MonoSingleton<GiftManager> {
 	/// calls itself again, so a ninth call never returns.
 	/// </summary>
 	public int getFreeGiftType() {
-		bool goodRef = false;
 		for (int i = Random.Range(0, 9); i < _giftTypes.Length; i++)
 			if (!_giftTypes[i]) {
 				_giftTypes[i] = true;
