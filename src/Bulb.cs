@@ -103,15 +103,15 @@ public class Bulb : MonoBehaviour {
 		for (int i = 0; i < _tran.childCount; i++) {
 			
 			
-			Transform temp = _tran.GetChild (i);
+			Transform wire = _tran.GetChild (i);
 			
 			// Assumes child i is the sprite for wire i; more than six children would overrun
 			// wires.
-			temp.gameObject.renderer.enabled = wires [i];
-			temp.rotation = Quaternion.identity;
+			wire.gameObject.renderer.enabled = wires [i];
+			wire.rotation = Quaternion.identity;
 			// Each wire sprite points 30 degrees off an edge plus 60 per step of rotation,
 			// matching transformedWires.
-			temp.eulerAngles = new Vector3 (0, 0, -30 - (i * 60) - (60 * rot));
+			wire.eulerAngles = new Vector3 (0, 0, -30 - (i * 60) - (60 * rot));
 		}
 	}
 	

@@ -12,9 +12,9 @@ public class BulbEngineScript : MonoBehaviour {
 		// Loop wraps x after 3, so 16 bulbs become x 0..3, y 0..3, the last being Bulb33, on
 		// LightBulb's four-wide map.
 		for (int i = 0; i < 16; ++i) {
-		GameObject temp= (GameObject)GameObject.Instantiate(GameObject.Find("Bulb"));
-			temp.name="Bulb"+x+""+y;
-			map.Add(temp);
+		GameObject bulb= (GameObject)GameObject.Instantiate(GameObject.Find("Bulb"));
+			bulb.name="Bulb"+x+""+y;
+			map.Add(bulb);
 			x++;
 			if(x > 3){
 				x = 0;

@@ -105,12 +105,12 @@ public class LightBulb : MonoBehaviour {
 		for (int i = 0; i < _tran.childCount; i++) {
 			
 			
-			Transform temp = _tran.GetChild (i);
+			Transform wire = _tran.GetChild (i);
 			
 			
 			
-			temp.rotation = Quaternion.identity;
-			temp.eulerAngles = new Vector3 (0, 0, -30 - (i * 60) - (60 * rot));
+			wire.rotation = Quaternion.identity;
+			wire.eulerAngles = new Vector3 (0, 0, -30 - (i * 60) - (60 * rot));
 		}
 		
 		
@@ -149,17 +149,17 @@ public class LightBulb : MonoBehaviour {
 			for (int i = 0; i < 6; i++) {
 				if (transformedWires [i]) {
 					
-					LightBulb t = getBulb (coords, i);
-					if (t != null) {
+					LightBulb neighbour = getBulb (coords, i);
+					if (neighbour != null) {
 						// Opposite side: i+3 wrapped, e.g. 4 maps to 1.
 						int j = i + 3;
 						if (j > 5) {
 							j -= 6;
 						}
-						if (t.transformedWires [j] && t.energy == false) {
-							t.energy = true;
-							t.progressEnergy ();
-							t.updateSprite ();
+						if (neighbour.transformedWires [j] && neighbour.energy == false) {
+							neighbour.energy = true;
+							neighbour.progressEnergy ();
+							neighbour.updateSprite ();
 						}
 					}
 				}
@@ -173,13 +173,13 @@ public class LightBulb : MonoBehaviour {
 			for (int i = 0; i < 6; i++) {
 				if (transformedWires [i]) {
 					
-					LightBulb t = getBulb (coords, i);
-					if (t != null) {
+					LightBulb neighbour = getBulb (coords, i);
+					if (neighbour != null) {
 						int j = i + 3;
 						if (j > 5) {
 							j -= 6;
 						}
-						if (t.transformedWires [j] && t.energy == true) {
+						if (neighbour.transformedWires [j] && neighbour.energy == true) {
 							energy = true;
 						}
 					}
