@@ -10,8 +10,8 @@ public class AnimatedMouseScript : MonoBehaviour {
     private GameObject _eyesW;
     private GameObject _eyesB;
     private GameObject _tail;
-    private float bonusAngle = 0;
-    private bool bonusWay = false;
+    private float swingStep = 0;
+    private bool swingingForward = false;
 	// Use this for initialization
 	void Start () {
         // Child order is fixed by the prefab: 0 black eyes, 1 right hand, 2 left hand, 3 white
@@ -30,25 +30,25 @@ public class AnimatedMouseScript : MonoBehaviour {
             _eyesW.renderer.enabled = true;
             _eyesB.renderer.enabled = true;
             _tail.renderer.enabled = true;
-            // bonusAngle counts steps, not degrees: it runs from -2 up to 11 and back, so each
+            // swingStep counts steps, not degrees: it runs from -2 up to 11 and back, so each
             // swing is about 13 steps of 5 degrees on the hands.
-            if (bonusWay) {
-                this.bonusAngle++;
+            if (swingingForward) {
+                this.swingStep++;
                 _leftHand.transform.Rotate(new Vector3(0, 0, 5));
                 _rightHand.transform.Rotate(new Vector3(0, 0, -5));
                 _tail.transform.Rotate(new Vector3(0, 0, 2));
                 // Direction flips only past the bounds, so rotations in both branches cancel out
                 // over a full cycle and the pose does not drift.
-                if (bonusAngle > 10) {
-                    bonusWay = !bonusWay;
+                if (swingStep > 10) {
+                    swingingForward = !swingingForward;
                 }
             } else {
-                this.bonusAngle--;
+                this.swingStep--;
                 _leftHand.transform.Rotate(new Vector3(0, 0, -5));
                 _tail.transform.Rotate(new Vector3(0, 0, -2));
                 _rightHand.transform.Rotate(new Vector3(0, 0, 5));
-                if (bonusAngle < -1) {
-                    bonusWay = !bonusWay;
+                if (swingStep < -1) {
+                    swingingForward = !swingingForward;
                 }
             }
         } else {

@@ -7,7 +7,7 @@ using UnityEngine;
 public class BigEyes : MonoBehaviour {
 
     Vector3 anchor;
-    Vector3 anchor_bonus;
+    Vector3 startLocalPosition;
     Transform _tran;
     GameObject parent;
     public float factor = 1.0f;
@@ -16,13 +16,13 @@ public class BigEyes : MonoBehaviour {
     {
         _tran = this.gameObject.transform;
         parent = _tran.parent.gameObject;
-        anchor_bonus = this.gameObject.transform.localPosition;
+        startLocalPosition = this.gameObject.transform.localPosition;
     }
 
     void LateUpdate()
     {
         // The start local position is the anchor, so the offset never builds up over frames.
-        anchor = new Vector3(anchor_bonus.x, anchor_bonus.y, anchor_bonus.z);
+        anchor = new Vector3(startLocalPosition.x, startLocalPosition.y, startLocalPosition.z);
 
         Vector3 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 

@@ -12,10 +12,10 @@ public class DogEyes : MonoBehaviour {
         anchor = this.gameObject.transform.position;
 	}
     void Update() {
-        Vector3 mposDiv = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // Z is dropped before normalizing so depth does not shorten the offset; a cursor exactly
         // on the anchor gives a zero vector and centres the eye.
-        Vector3 posDiv = Vector3.Normalize(new Vector3(mposDiv.x - anchor.x, mposDiv.y - anchor.y, 0));
-        _tran.position = new Vector3(anchor.x + posDiv.x * 10, anchor.y + posDiv.y * 10, anchor.z);
+        Vector3 dir = Vector3.Normalize(new Vector3(mousePos.x - anchor.x, mousePos.y - anchor.y, 0));
+        _tran.position = new Vector3(anchor.x + dir.x * 10, anchor.y + dir.y * 10, anchor.z);
     }
 }
