@@ -18,14 +18,14 @@ public class ClayScript : MonoBehaviour {
 	void FixedUpdate () 
 	{
         for(int i = 0; i < positions.Length; i++) {
-            Transform tt = positions[i];
-            if(tt.childCount == 0 && LevelHandler.getHandler().getLevelData("seed" + i) == 1 
-                && Vector3.Distance(tt.position, this.transform.position) < 100.0f)
+            Transform slot = positions[i];
+            if(slot.childCount == 0 && LevelHandler.getHandler().getLevelData("seed" + i) == 1 
+                && Vector3.Distance(slot.position, this.transform.position) < 100.0f)
             {
                 // The spade is the grandparent while the clay is carried, so this lookup must
                 // happen before reparenting.
                 this.transform.parent.parent.gameObject.animation.Play("SpadeAnim3");
-                this.transform.parent = tt;
+                this.transform.parent = slot;
                 // z of -1 draws the clay in front of the seed position.
                 this.transform.localPosition = Vector3.zero + new Vector3(0, 0, -1.0f);
                 this.transform.localScale = Vector3.one;

@@ -86,8 +86,8 @@ public class ClockScript : MonoBehaviour {
 	}
     private void ClockUp()
     {
-        Vector3 clock = NeedleTransform.localEulerAngles;
-        clock += new Vector3(0.0f, 0.0f, -_eulerClockStep);
+        Vector3 needleAngles = NeedleTransform.localEulerAngles;
+        needleAngles += new Vector3(0.0f, 0.0f, -_eulerClockStep);
         if (audio != null && MonoSingletonPersistent<AudioHandler>.GetInstance().SoundOn)
         {
             audio.Play();
@@ -98,6 +98,6 @@ public class ClockScript : MonoBehaviour {
             _currentTime -= 12;
         // Resets the rotation first, then applies the Euler angle that was read and changed.
         NeedleTransform.localRotation = Quaternion.identity;
-        NeedleTransform.localEulerAngles = clock;
+        NeedleTransform.localEulerAngles = needleAngles;
     }
 }

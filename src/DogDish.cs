@@ -70,9 +70,9 @@ public class DogDish : Container
         // Any content swaps the empty dish sprite (child 0) for the filled one (child 1); this is
         // never reverted when emptied.
         if (value != 0) {
-            GameObject obj = GameObject.Find("dogDish");
-            obj.transform.GetChild(0).renderer.enabled = false;
-            obj.transform.GetChild(1).renderer.enabled = true;
+            GameObject dish = GameObject.Find("dogDish");
+            dish.transform.GetChild(0).renderer.enabled = false;
+            dish.transform.GetChild(1).renderer.enabled = true;
         }
     }
 }
