@@ -79,7 +79,7 @@ public class Candlemanager : MonoBehaviour {
         if (!_unliting[i])
         {
             _unliting[i] = true;
-            StartCoroutine(WaitThenDoThings(i));
+            StartCoroutine(WaitThenPutOut(i));
         }
     }
 
@@ -91,7 +91,7 @@ public class Candlemanager : MonoBehaviour {
         }
     }
 
-    private IEnumerator WaitThenDoThings(int i)
+    private IEnumerator WaitThenPutOut(int i)
     {
         yield return new WaitForSeconds(1.0f);
         fires[i].SetActive(false);

@@ -95,19 +95,19 @@ public class LeverScript : ActivateItem {
 			if (leverGreenS != null && leverGreenS.Value == 1) {
 				LeverScript leverBlueS = leverBlue.GetComponent<LeverScript> ();
 				if (leverBlueS != null && leverBlueS.Value == 3) {
-					leverRedS.Unlocked=true;;
-					leverBlueS.Unlocked=true;;
-					leverGreenS.Unlocked=true;;
+					leverRedS.Unlocked=true;
+					leverBlueS.Unlocked=true;
+					leverGreenS.Unlocked=true;
 					cheese.SetActive(true); 
-					Predmet cghc = cheese.GetComponent<Predmet>();
+					Predmet cheeseItem = cheese.GetComponent<Predmet>();
 					// Start is called by hand because the object was inactive until the line
 					// above.
-					cghc.Start();
+					cheeseItem.Start();
 					// Puts the cheese at y 896 and slides it up 400 units to y 1296.
-					cghc._item.teleport(
+					cheeseItem._item.teleport(
 						 new Vector3(1492, 896, -600)
 						);
-					cghc._item.moveToDestination(new Vector3(1492, 1296, -600));
+					cheeseItem._item.moveToDestination(new Vector3(1492, 1296, -600));
 					mechDoors.SetActive(true);
 				}
 			}
