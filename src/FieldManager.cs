@@ -107,11 +107,11 @@ public class FieldManager : MonoBehaviour {
                             go.transform.localPosition = Vector3.zero + new Vector3(x * 236, y * 236, -2);
                             go.SetActive(true);
 
-                            var outObj = go.GetComponent<FieldObject>();
-                            outObj.FieldManager = this;
-                            outObj.X = x;
-                            outObj.Y = y;
-                            _objects[x * _height + y] = outObj;
+                            var unit = go.GetComponent<FieldObject>();
+                            unit.FieldManager = this;
+                            unit.X = x;
+                            unit.Y = y;
+                            _objects[x * _height + y] = unit;
                             _unitsToDestroy += 1;
                         }
 
@@ -149,18 +149,18 @@ public class FieldManager : MonoBehaviour {
                 go.transform.parent = gameObject.transform;
                 go.transform.localPosition = Vector3.zero + new Vector3(w * 236, h * 236, -1);
                 go.SetActive(true);
-                var outScript = go.GetComponent<FieldScript>();
-                outScript.X = w;
-                outScript.Y = h;
-                var outObj = go.GetComponent<tk2dSprite>();
+                var field = go.GetComponent<FieldScript>();
+                field.X = w;
+                field.Y = h;
+                var sprite = go.GetComponent<tk2dSprite>();
 
                 if (idx % 2 == 0)
                 {
-                    outObj.color = Color.black;
+                    sprite.color = Color.black;
                     // Records which squares are dark, so DeHighLight can restore them.
                     _colorMap[idxPlace] = true;
                 }
-                _map[idxPlace] = outObj;
+                _map[idxPlace] = sprite;
                 idxPlace++;
             }
         }
@@ -181,13 +181,13 @@ public class FieldManager : MonoBehaviour {
                 go.transform.parent = gameObject.transform;
                 go.transform.localPosition = Vector3.zero + new Vector3(x * 236, y * 236, -2);
                 go.SetActive(true);
-                var outObj = go.GetComponent<FieldObject>();
-                outObj.FieldManager = this;
-                outObj.X = x;
-                outObj.Y = y;
-                _objects[x * _height + y] = outObj;
+                var unit = go.GetComponent<FieldObject>();
+                unit.FieldManager = this;
+                unit.X = x;
+                unit.Y = y;
+                _objects[x * _height + y] = unit;
                 // Type 1 marks the knight.
-                if (outObj.Type == 1)
+                if (unit.Type == 1)
                 {
                     _horsePointer = x * _height + y;
                 }
@@ -234,9 +234,9 @@ public class FieldManager : MonoBehaviour {
             _state = ChessState.playing;
             arrow.gameObject.SetActive(false);
         }
-        var manager = _fieldScript.gameObject.GetComponent<tk2dSprite>();
+        var sprite = _fieldScript.gameObject.GetComponent<tk2dSprite>();
         // Only highlighted squares accept a move.
-        if(manager.color == Color.blue)
+        if(sprite.color == Color.blue)
         {
             Horse.X = _fieldScript.X;
             Horse.Y = _fieldScript.Y;
