@@ -57,9 +57,7 @@ public class Can : MonoBehaviour {
 		// Rebuilt every tick: marks which of the three slots are already targeted, so two cans
 		// never pick the same slot.
 		canManager.cans = new bool[] { false, false, false };
-		int ia = 0;
 		foreach (Can c in canManager.cans2) {
-			ia++;
 			if (c.randomDest != -1) {
 				canManager.cans [c.randomDest] = true;
 			}
