@@ -45,12 +45,12 @@ public class PexesoController : MonoBehaviour {
 		// Types run from 1 to 12. Each can be used by at most two cards, which is enough for 24
 		// cards.
 		int type = Random.Range(1, 13);
-		int rect = 0;
+		int uses = 0;
 		foreach (PexesoUnit p in pexesos)
 			if (p.Type == type)
-				rect++;
+				uses++;
 		// Draws again until it gets a type that is used fewer than twice.
-		if (rect >= 2)
+		if (uses >= 2)
 			return getType();
 		return type;
 	}
@@ -104,18 +104,18 @@ public class PexesoController : MonoBehaviour {
 				enabled = false;
 			}
 		}
-		PexesoUnit temp = null;
+		PexesoUnit firstRevealed = null;
 		// Looks only at the first two revealed cards. The same coroutine may start on each step,
 		// but _animation lets only the first one act.
 		foreach (PexesoUnit p in pexesos) {
 			if (p.Revealed) {
-				if (temp == null) {
-					temp = p;
+				if (firstRevealed == null) {
+					firstRevealed = p;
 				} else
-					if (p.Type == temp.Type) {
-						StartCoroutine(removePexesos(p, temp));
+					if (p.Type == firstRevealed.Type) {
+						StartCoroutine(removePexesos(p, firstRevealed));
 					} else {
-						StartCoroutine(hidePexesos(p, temp));
+						StartCoroutine(hidePexesos(p, firstRevealed));
 						return;
 					}
 			}
