@@ -35,31 +35,31 @@ public class PianoLogic : MonoBehaviour {
             RaycastHit hit;
             if (Physics.Raycast(ray, out hit, 10000))
             {
-                GameObject gameObject = hit.collider.gameObject;
-                if (gameObject.name.StartsWith("Key"))
+                GameObject hitObject = hit.collider.gameObject;
+                if (hitObject.name.StartsWith("Key"))
                 {
 
                     // The collider is on a child named "Key..." and the PianoKey script is on its
                     // parent.
-                    gameObject = gameObject.transform.parent.gameObject;
-                    if (gameObject != null)
+                    hitObject = hitObject.transform.parent.gameObject;
+                    if (hitObject != null)
                     {
-                        PianoKey pianoKey = gameObject.GetComponent<PianoKey>();
+                        PianoKey pianoKey = hitObject.GetComponent<PianoKey>();
                         if (pianoKey == null)
                         {
-                            Debug.LogError("Missing PianoKey script on game object: " + gameObject.name);
+                            Debug.LogError("Missing PianoKey script on game object: " + hitObject.name);
                             return;
                         }
                         pianoKey.Press();
                     }
                 }
-                // This tests the parent now, because `gameObject` may already have been replaced
+                // This tests the parent now, because `hitObject` may already have been replaced
                 // in the key branch above.
-                if (gameObject.name.StartsWith("Book") && !_bookHeld)
+                if (hitObject.name.StartsWith("Book") && !_bookHeld)
                 {
                     _bookHeld = true;
-                    gameObject = gameObject.transform.parent.gameObject;
-                    if (gameObject != null)
+                    hitObject = hitObject.transform.parent.gameObject;
+                    if (hitObject != null)
                     {
                         // Pressing the book switches the zoom once until the button is released.
                         if (_zoomedIn)
@@ -94,15 +94,15 @@ public class PianoLogic : MonoBehaviour {
             _currentSequence += s;
             GameObject note = (GameObject)Instantiate(notePrefab);
             note.SetActive(true);
-            tk2dSprite _sprite = note.GetComponent<tk2dSprite>();
+            tk2dSprite noteSprite = note.GetComponent<tk2dSprite>();
             int val = Random.Range(0, 3);
             if (val == 0)
             {
-                _sprite.SetSprite(_sprite.GetSpriteIdByName("n"));
+                noteSprite.SetSprite(noteSprite.GetSpriteIdByName("n"));
             }
             else
             {
-                _sprite.SetSprite(_sprite.GetSpriteIdByName("n" + val));
+                noteSprite.SetSprite(noteSprite.GetSpriteIdByName("n" + val));
             }
             note.animation.Play();
             TestCompletization();
