@@ -5,16 +5,16 @@ using UnityEngine;
 /// </summary>
 public class PipeManager : MonoBehaviour
 {
-    private bool[] bValues;
+    private bool[] pipeCorrect;
     public GameObject red;
     public GameObject red_on;
     public GameObject green;
     public GameObject green_on;
-    private bool beepV = false;
+    private bool blinkOn = false;
 
-    private int beep = 10;
+    private int blinkTimer = 10;
 
-    private int ptr = 0;
+    private int pipeIndex = 0;
 
     private bool unlocked = false;
     private int dissapearTimer = -1;
@@ -22,25 +22,25 @@ public class PipeManager : MonoBehaviour
 	private void Start ()
 	{
         // The last four children are not pipes, so they are left out of the checks.
-        bValues = new bool[this.gameObject.transform.GetChildCount() - 4];
+        pipeCorrect = new bool[this.gameObject.transform.GetChildCount() - 4];
 	}
 	
 	private void FixedUpdate ()
 	{
-        beep--;
+        blinkTimer--;
         // The light toggles every 10 steps: red while locked, green once unlocked.
-        if (beep <= 0)
+        if (blinkTimer <= 0)
         {
-            beep = 10;
-            beepV = !beepV;
+            blinkTimer = 10;
+            blinkOn = !blinkOn;
 
             if(!unlocked)
             {
-                red_on.SetActive(beepV);
+                red_on.SetActive(blinkOn);
             }
             else
             {
-                green_on.SetActive(beepV);
+                green_on.SetActive(blinkOn);
             }
         }
 
@@ -60,14 +60,14 @@ public class PipeManager : MonoBehaviour
 	    if(!unlocked)
         {
             // The full check runs only after a complete pass over all pipes.
-            if (ptr >= bValues.Length)
+            if (pipeIndex >= pipeCorrect.Length)
             {
-                ptr = 0;
+                pipeIndex = 0;
                 checkAllValues();
             }
 
-            checkValue(ptr);
-            ptr++;
+            checkValue(pipeIndex);
+            pipeIndex++;
         }
 	}
 
@@ -77,7 +77,7 @@ public class PipeManager : MonoBehaviour
         if (ps != null)
         {
             // A pipe counts as correct at rotation 0, or when it is marked as not needed.
-            bValues[i] = (ps.rot == 0 || ps.unnessary);
+            pipeCorrect[i] = (ps.rot == 0 || ps.unnessary);
         }
     }
 
@@ -97,7 +97,7 @@ public class PipeManager : MonoBehaviour
 
          bool allOK = true;
 
-         foreach(bool b in bValues)
+         foreach(bool b in pipeCorrect)
          {
              if(!b)
              {
@@ -109,7 +109,7 @@ public class PipeManager : MonoBehaviour
              unlocked = true;
              LevelHandler.getHandler().appendData("pipestate", 1);
 
-             for(int i = 0; i < bValues.Length; i++)
+             for(int i = 0; i < pipeCorrect.Length; i++)
              {
                  Disable(i);
              }
