@@ -142,8 +142,8 @@ public class flyScript : MonoBehaviour
                 if (Random.Range(0, 100) > 50 || DEST.x < 0 || DEST.y < 0 || DEST.x > maxX || DEST.y > maxY)
                 {
                     DEST = new Vector3(
-                        (float)(CURRENT.x + Random.Range(0, 100) - Random.Range(0, 100)),
-                        (float)(CURRENT.y + Random.Range(0, 100) - Random.Range(0, 100)),
+                        CURRENT.x + Random.Range(0, 100) - Random.Range(0, 100),
+                        CURRENT.y + Random.Range(0, 100) - Random.Range(0, 100),
                         0f);
                 }
 
@@ -155,12 +155,12 @@ public class flyScript : MonoBehaviour
                 AdMob.Ad lastAd = AdMob.AdController.GetInstance().GetLastAd();
                 if (lastAd != null)
                 {
-                    Vector3[] b = new Vector3[2];
-                    b[0] = lastAd.bounds.min;
-                    b[1] = lastAd.bounds.max;
+                    Vector3[] adBounds = new Vector3[2];
+                    adBounds[0] = lastAd.bounds.min;
+                    adBounds[1] = lastAd.bounds.max;
 
-                    if (DEST.x > b[0].x && DEST.x < b[1].x
-                    && DEST.y > b[0].y && DEST.y < b[1].y)
+                    if (DEST.x > adBounds[0].x && DEST.x < adBounds[1].x
+                    && DEST.y > adBounds[0].y && DEST.y < adBounds[1].y)
                     {
                         // A point off the area skips movement this tick and forces a new target
                         // next tick.
@@ -182,18 +182,18 @@ public class flyScript : MonoBehaviour
 
                     // Each tick covers a fifth of the remaining gap: 100 units away gives a step
                     // of 20, or 40 when scared.
-                    float newPosX = (DEST.x - CURRENT.x) / 5;
-                    float newPosY = (DEST.y - CURRENT.y) / 5;
+                    float stepX = (DEST.x - CURRENT.x) / 5;
+                    float stepY = (DEST.y - CURRENT.y) / 5;
 
                     if (hasBeenScared)
                     {
-                        newPosX *= 2f;
-                        newPosY *= 2f;
+                        stepX *= 2f;
+                        stepY *= 2f;
                     }
 
                     CURRENT = new Vector3(
-                        (float)(CURRENT.x + newPosX),
-                        (float)(CURRENT.y + newPosY),
+                        CURRENT.x + stepX,
+                        CURRENT.y + stepY,
                         _tran.position.z
                         );
                 }
@@ -213,18 +213,18 @@ public class flyScript : MonoBehaviour
                 wing1.rotation = Quaternion.identity;
                 wing1.eulerAngles = new Vector3(0f, 0f, 180f);
             }
-            Vector3 test = new Vector3(0f, 0f, 50f);
+            Vector3 flap = new Vector3(0f, 0f, 50f);
             wingSwitch = !wingSwitch;
             if (wingSwitch)
             {
-                test = new Vector3(0f, 0f, 20f);
+                flap = new Vector3(0f, 0f, 20f);
             }
             else
             {
-                test = new Vector3(0f, 0f, -20f);
+                flap = new Vector3(0f, 0f, -20f);
             }
-            wing0.Rotate(test);
-            wing1.Rotate(test);
+            wing0.Rotate(flap);
+            wing1.Rotate(flap);
         }
         else
         {
@@ -256,7 +256,7 @@ public class flyScript : MonoBehaviour
                 // A nearby pointer ends any rest and doubles the step size.
                 sittingTimer = -1;
                 hasBeenScared = true;
-                Vector3 trueDIR = CURRENT - Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                Vector3 fromPointer = CURRENT - Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
                 //Kill
                 if (dist < 40f && Input.GetMouseButton(0) && killable)
@@ -299,7 +299,7 @@ public class flyScript : MonoBehaviour
                 
                 // The target moves half the pointer-to-fly vector further away. A fly at x 100
                 // with the pointer at 60 gets a target of 120.
-                DEST = CURRENT + trueDIR / 2.0f;
+                DEST = CURRENT + fromPointer / 2.0f;
             }
             else
             {
