@@ -107,14 +107,14 @@ public class lvl21Controller : MonoBehaviour {
                     Arrow.gameObject.SetActive(true);
                 }
                 Transform tr = Pairs[CurrentMatchingPTR].SockOne.transform;
-                Vector3 vec = new Vector3(1300, 1000, tr.position.z);
+                Vector3 gatherPoint = new Vector3(1300, 1000, tr.position.z);
                 // Each sock is eased toward (1300, 1000); once it is within 200 units the intro
                 // moves on.
-                if (Vector3.Distance(tr.position, vec) > 200)
+                if (Vector3.Distance(tr.position, gatherPoint) > 200)
                 {
                     // Lerp by deltaTime covers a fraction of the remaining distance each step, so
                     // it slows down as it nears the point and never arrives exactly.
-                    tr.position = Vector3.Lerp(tr.position, vec, Time.deltaTime);
+                    tr.position = Vector3.Lerp(tr.position, gatherPoint, Time.deltaTime);
                     Arrow.TargetPosition = tr;
                 }
                 else
@@ -132,11 +132,11 @@ public class lvl21Controller : MonoBehaviour {
             }
             
             Transform tr = Pairs[CurrentMatchingPTR].SockTwo.transform;
-            Vector3 vec = new Vector3(1300, 1000, tr.position.z);
+            Vector3 gatherPoint = new Vector3(1300, 1000, tr.position.z);
             // Also stops early if the pair is already matched.
-            if (Vector3.Distance(tr.position, vec) > 200 && !Pairs[CurrentMatchingPTR].matched)
+            if (Vector3.Distance(tr.position, gatherPoint) > 200 && !Pairs[CurrentMatchingPTR].matched)
             {
-                tr.position = Vector3.Lerp(tr.position, vec, Time.deltaTime);
+                tr.position = Vector3.Lerp(tr.position, gatherPoint, Time.deltaTime);
                 Arrow.TargetPosition = tr;
             }
             else
@@ -244,7 +244,7 @@ public class lvl21Controller : MonoBehaviour {
                     }
                     else
                     {
-                        CurrentMatchingPTR = GetRandomUnmatchedPairID();
+                        CurrentMatchingPTR = GetFirstUnmatchedPairID();
                     }
                 }
             }
@@ -299,9 +299,9 @@ public class lvl21Controller : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns the first unmatched pair, not a random one; it returns 0 when none are left.
+	/// Returns the first unmatched pair; it returns 0 when none are left.
 	/// </summary>
-	private int GetRandomUnmatchedPairID()
+	private int GetFirstUnmatchedPairID()
 	{
 		for(int i = 0; i < Pairs.Count; i++)
 		{
