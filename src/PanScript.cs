@@ -34,9 +34,9 @@ public class PanScript : Container {
             if (this.currentDisc != -1) {
                 // Cooking needs the bowl inside, the pan on a disc, and that disc's switch turned
                 // on.
-                GameObject _disc = GameObject.Find("Switch" + this.currentDisc);
-                if (this.gameObject.transform.childCount > 0 && _disc != null) {
-                    SwitchScript _swsc = _disc.GetComponent<SwitchScript>();
+                GameObject _switch = GameObject.Find("Switch" + this.currentDisc);
+                if (this.gameObject.transform.childCount > 0 && _switch != null) {
+                    SwitchScript _swsc = _switch.GetComponent<SwitchScript>();
                     if (_swsc._value) {
                         // Sound plays only on the first cooking step, when cookingTime is still 0.
                         if (cookingTime == 0 && !(audio == null)) {
