@@ -97,16 +97,16 @@ public class PuzzleManager : MonoBehaviour {
     /// </summary>
     void CheckForFinish()
     {
-        int value = 0;
+        int placed = 0;
         for (int i = 0; i < _gen.map.Length; i++)
         {
             PuzzleScript ps = _gen.map[i];
             if (ps != null)
             {
-                value += (ps.InPosition == false ? 0 : 1);
+                placed += (ps.InPosition == false ? 0 : 1);
             }
         }
-        if (value == _gen.map.Length)
+        if (placed == _gen.map.Length)
         {
             finished = true;
         }
