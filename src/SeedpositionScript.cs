@@ -43,12 +43,12 @@ public class SeedpositionScript : Container
         if (o.name.Equals(this.acceptableObject.name)
             || (acceptableObject2 != null && o.name.Equals(this.acceptableObject2.name)))
         {
-            SeedbagScript cc = o.GetComponent<SeedbagScript>();
+            SeedbagScript seedbag = o.GetComponent<SeedbagScript>();
 
-            if (cc != null)
+            if (seedbag != null)
             {
                 // The seed leaves the bag even if the position then refuses it.
-                GameObject seed = cc.nextSeed;
+                GameObject seed = seedbag.nextSeed;
 
                 if (_positionForObject.canUseOnObject(seed))
                 {
