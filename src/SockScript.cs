@@ -22,9 +22,9 @@ public class SockScript : MonoBehaviour {
 		collider1.enabled = !matched;
 	}
 	
-	public void SetColor(Color _C)
+	public void SetColor(Color color)
 	{
-		_color = _C;
+		_color = color;
 		Background.color = _color;
 	}
 
