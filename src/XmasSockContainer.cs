@@ -29,18 +29,18 @@ public class XmasSockContainer : Container {
 		if (o.name.Equals("Gift")) {
 			Debug.Log("1");
 			GiftScript script = o.GetComponent<GiftScript>();
-			bool isRightReg = false;
+			bool isWanted = false;
 			// The gift is accepted when its soundType matches any of this sock's entries.
 			for (int i = 0; i < lookingForSounds.Length; i++)
 			{
 				Debug.Log("2: "+script.soundType+":"+lookingForSounds[i]);
 				if (lookingForSounds[i] == script.soundType)
 				{
-					isRightReg = true;
+					isWanted = true;
 					Debug.Log("3");
 				}
 			}
-			if (isRightReg)
+			if (isWanted)
 			{
 				// An accepted gift is destroyed so it cannot be counted twice.
 				Destroy(o);
