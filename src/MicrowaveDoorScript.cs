@@ -19,9 +19,8 @@ public class MicrowaveDoorScript : MonoBehaviour {
 			}
 			unlocked=true;
 			_sp.SetSprite (_sp.GetSpriteIdByName("microwave-doorso"));
-			Predmet cheeseS = cheese.GetComponent<Predmet>();
 			// The cheese stays disabled, and so not usable, until the door opens.
-			cheeseS.enabled=true;
+			cheese.GetComponent<Predmet>().enabled=true;
 
 		}
 	}

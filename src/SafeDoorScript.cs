@@ -20,8 +20,7 @@ public class SafeDoorScript : MonoBehaviour {
 			}
 			_sp.SetSprite (_sp.GetSpriteIdByName("safe-doorso"));		
 			
-			Predmet cheeseS = cheese.GetComponent<Predmet>();
-			cheeseS.enabled=true;
+			cheese.GetComponent<Predmet>().enabled=true;
 			// Hides the keypad once the safe is open.
 			keyboardObject.renderer.enabled = false;
 		}
