@@ -26,8 +26,7 @@ public class StartButtonScript : ActivateItem
                LevelHandler.getHandler().getLevelData(LevelHandler.getHandler().currentLevel, "wheelB") == 1)
             {
 
-                RopeScript rs = Mesh1.GetComponent<RopeScript>();
-                rs.pulling = true;
+                Mesh1.GetComponent<RopeScript>().pulling = true;
 
                 Animation anim = ramprope.GetComponent<Animation>();
                 anim.Play();
@@ -52,14 +51,12 @@ public class StartButtonScript : ActivateItem
     {
 
         yield return new WaitForSeconds(time);
-        RopeScript rs = Mesh1.GetComponent<RopeScript>();
-        rs.pulling = false;
+        Mesh1.GetComponent<RopeScript>().pulling = false;
 
         stopWheels();
 
         // The cheese is enabled only after the wait, never during the pull.
-        Predmet cs = cheese.GetComponent<Predmet>();
-        cs.enabled = true;
+        cheese.GetComponent<Predmet>().enabled = true;
         Debug.Log("Next Animation");
     }
 
@@ -70,8 +67,7 @@ public class StartButtonScript : ActivateItem
             // Null entries in the wheels array are skipped.
             if (g != null)
             {
-                MechanicWheel mw = g.GetComponent<MechanicWheel>();
-                mw.running = true;
+                g.GetComponent<MechanicWheel>().running = true;
             }
         }
     }
@@ -82,8 +78,7 @@ public class StartButtonScript : ActivateItem
         {
             if (g != null)
             {
-                MechanicWheel mw = g.GetComponent<MechanicWheel>();
-                mw.running = false;
+                g.GetComponent<MechanicWheel>().running = false;
             }
         }
     }
