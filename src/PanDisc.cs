@@ -23,13 +23,11 @@ public class PanDisc : Container {
                     audio.Play(); 
                 }
             }
-            Nastroj _nastr = o.GetComponent<Nastroj>();
             // Places the pan 75 units above the disc, keeping the pan's own depth.
-            _nastr._toolItem.teleport(new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 75f ,o.transform.position.z));
+            o.GetComponent<Nastroj>()._toolItem.teleport(new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 75f ,o.transform.position.z));
             tk2dSprite _tk2d = o.GetComponent<tk2dSprite>();
             _tk2d.SetSprite(_tk2d.GetSpriteIdByName("pan-1"));
-            PanScript _pans = o.GetComponent<PanScript>();
-            _pans.currentDisc = this.ptr;
+            o.GetComponent<PanScript>().currentDisc = this.ptr;
         }
     }
 
