@@ -13,9 +13,9 @@ public class MouseEyesScript : MonoBehaviour
 
     void Update()
     {
-        Vector3 mposDiv = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        Vector3 posDiv = Vector3.Normalize(new Vector3(mposDiv.x - anchor.x, mposDiv.y - anchor.y, 0));
+        Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector3 dir = Vector3.Normalize(new Vector3(mousePos.x - anchor.x, mousePos.y - anchor.y, 0));
         // Same cursor-following as the dog eyes but with a radius of 7 units.
-        _tran.position = new Vector3(anchor.x + posDiv.x * 7, anchor.y + posDiv.y * 7, anchor.z);
+        _tran.position = new Vector3(anchor.x + dir.x * 7, anchor.y + dir.y * 7, anchor.z);
     }
 }
